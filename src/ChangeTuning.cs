@@ -22,6 +22,10 @@ public class ChangeTuning : MonoBehaviour {
 
 	//Изменение клиренса авто
 	public void ChangeLift(int value){
+		// A positive level raises the body by level × height_up_step, a negative one lowers it by level × height_down_step.
+		height_level = value;
+		float step = (height_level > 0) ? height_up_step : height_down_step;
+		gameObject.transform.Find ("Body").localPosition += new Vector3 (0, height_level * step, 0);
 	}
 
 	//Изменение жестокости подвески машины
@@ -163,7 +167,7 @@ public class ChangeTuning : MonoBehaviour {
 			}
 			
 			//clan
-			if(PrefsJSON.GetInt("clan","skill3",0) == 1){	//+10% к трению колес
+			if(PrefsJSON.GetInt("clan","skill3") == 1){	//+10% к трению колес
 				// Adds 10 percent after any bonus; e.g. 1.0 becomes 1.07 with bonus 3, then 1.177.
 				friction += friction/10.0f;
 			}

@@ -128,7 +128,7 @@ public class ConnectInGame : Photon.MonoBehaviour
 
         if (MainScript.is_pricep_curr)
         {
-            GameObject.Find("MAINMP").GetComponent<PhotonView>().RPC("Trailer", PhotonTargets.Others, PhotonNetwork.player.ID, true);
+            GameObject.Find("MAINMP").GetComponent<PhotonView>().RPC("Trailer", PhotonTargets.Others, PhotonNetwork.player.ID, true, vm._type_gryz_cache);
         }
     }
 

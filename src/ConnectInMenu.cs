@@ -47,11 +47,11 @@ public class ConnectInMenu : MonoBehaviour
     {
         // Without a brainCloud session, sign-in is started with multiplayer_run set, and Photon is
         // not contacted.
-        if (GameObject.Find("GallaRel").GetComponent<GallaRelMainMenu>().isAuth)
+        if (GameObject.Find("GallaRel").GetComponent<BrainCloudUnity.GallaRelMainMenu>().isAuth)
         {
-            GameObject.Find("GallaRel").GetComponent<GallaRelMainMenu>().multiplayer_run = false;
+            GameObject.Find("GallaRel").GetComponent<BrainCloudUnity.GallaRelMainMenu>().multiplayer_run = false;
             //проверить версию игры       
-            if (int.Parse(PlayerPrefs.GetString("mp_ver")) >= GallaRelMainMenu.server_mp_version)
+            if (int.Parse(PlayerPrefs.GetString("mp_ver")) >= BrainCloudUnity.GallaRelMainMenu.server_mp_version)
             {
                 start_connect = true;
                 PhotonNetwork.automaticallySyncScene = true;
@@ -73,8 +73,8 @@ public class ConnectInMenu : MonoBehaviour
         else
         {
             // multiplayer_run marks that this attempt is pending on sign-in.
-            GameObject.Find("GallaRel").GetComponent<GallaRelMainMenu>().multiplayer_run = true;
-            GameObject.Find("GallaRel").GetComponent<GallaRelMainMenu>().Init(false);
+            GameObject.Find("GallaRel").GetComponent<BrainCloudUnity.GallaRelMainMenu>().multiplayer_run = true;
+            GameObject.Find("GallaRel").GetComponent<BrainCloudUnity.GallaRelMainMenu>().Init(false);
             popUPMPWin("" + Lang.mess["connect_account_main"] + "...");
         }
     }
@@ -204,7 +204,7 @@ public class ConnectInMenu : MonoBehaviour
                 PhotonPlayer MyPlayer = PhotonNetwork.player;
                 ExitGames.Client.Photon.Hashtable CustomPlayerProperties = new ExitGames.Client.Photon.Hashtable();
                 // UserId ties the Photon player to its brainCloud profile for other clients.
-                CustomPlayerProperties.Add("UserId", GameObject.Find("GallaRel").GetComponent<GallaRelMainMenu>()._profileId);
+                CustomPlayerProperties.Add("UserId", GameObject.Find("GallaRel").GetComponent<BrainCloudUnity.GallaRelMainMenu>()._profileId);
                 MyPlayer.SetCustomProperties(CustomPlayerProperties);
             }
 

@@ -26,7 +26,7 @@ public class DataSend : MonoBehaviour {
 				PrefsJSON.GetString("other", "gos_nomer")+";"+
 				PrefsJSON.GetInt("player", "level")+";"+
 				PrefsJSON.GetInt("player", "avatar")+";"+
-				PrefsJSON.GetInt("clan", "tag");
+				PrefsJSON.GetString("clan", "tag");
 			GameObject.Find("MAINMP").GetComponent<PhotonView>().RPC("ChangeParamPlayer", PhotonTargets.OthersBuffered, PhotonNetwork.player.ID, DataCar);
 			MainScript.car.GetComponent<ControllerMP>().player_data = DataCar.Split(";"[0]);
 		}

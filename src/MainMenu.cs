@@ -16,6 +16,8 @@ public class MainMenu : MonoBehaviour
     private bool dont_save = false;
     private string[] last_page = new string[10];
     private int select_map_time = 0;
+    // The game's own version: the update check compares versionCode, the online check mp_ver.
+    public const string versionCode = "1", versionName = "1.0", mp_ver = "1";
     
     /// <summary>
     /// Runs before Start on every menu load. Only the block guarded by "first_start" runs once. The
@@ -23,6 +25,9 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     void Awake () 
     {	
+        PlayerPrefs.SetString("versionCode", versionCode);
+        PlayerPrefs.SetString("versionName", versionName);
+        PlayerPrefs.SetString("mp_ver", mp_ver);
         // Clearing CarID makes StartGame refuse to start until a car has been picked again. A
         // BonusID of -1 means no bonus is chosen.
         PlayerPrefs.DeleteKey("CarID");
@@ -126,7 +131,7 @@ public class MainMenu : MonoBehaviour
         PrefsJSON.Set("clan", "id", "");
         PrefsJSON.Set("clan", "name", "");
         PrefsJSON.Set("clan", "tag", "");
-        PrefsJSON.Set("clan", "onwer", "0");
+        PrefsJSON.Set("clan", "owner", "0");
     }
 
     /// <summary>

@@ -5,7 +5,7 @@ using System;
 /// <summary>
 /// Surface values; angularDrag is derived as 1000 times drag, so drag 0.002 gives 2.
 /// </summary>
-struct Surface
+public struct Surface
 {
 	public Surface ( SurfaceType _type, float _viscosity, float _drag)
 	{
@@ -15,7 +15,7 @@ struct Surface
 		angularDrag = 1000 * drag;
 	}
 	public SurfaceType type;
-	public float viscosity, drag, angularDrag;
+	public float viscosity, drag, angularDrag, tire, tireSide;
 }
 
 
