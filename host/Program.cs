@@ -3,6 +3,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,6 +24,9 @@ public static class Shell
     public static void Register()
     {
         EngineHost.RegisterScene("MainMenu", Scenes.MainMenuScene.Build);
+        EngineHost.RegisterScene("LoadLevel", Scenes.LoadLevelScene.Build);
+        EngineHost.RegisterScene("Garage", Scenes.GarageScene.Build);
+        EngineHost.RegisterScene("Optimize", Scenes.OptimizeScene.Build);
         EngineHost.RegisterScene("0", Scenes.MapScene.Build0);
         EngineHost.RegisterScene("1", Scenes.MapScene.Build1);
     }
@@ -36,7 +40,8 @@ public static class Shell
 
     public static void Execute(string line)
     {
-        string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        // A "quoted path" may hold spaces (the game's own names have some, e.g. "Scroll View").
+        string[] w = Regex.Matches(line, "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToArray();
         if (w.Length == 0) return;
         try
         {

@@ -369,13 +369,13 @@ public class MainMenu : MonoBehaviour
                     // in the scene or clan skill5 equals 1.
                     if (GameObject.Find("Reporter") != null || PrefsJSON.GetInt("clan", "skill5") == 1)
                     {
-                        GameObject.Find("Canvas/MultiplayerPage/RightBlock/FriendBlock/TogglePrivate").SetActive(true);
-                        GameObject.Find("Canvas/MultiplayerPage/RightBlock/FriendBlock/TogglePrivate").GetComponent<Toggle>().interactable = true;
+                        GameObject.Find("Canvas").transform.Find("MultiplayerPage/RightBlock/FriendBlock/TogglePrivate").gameObject.SetActive(true);
+                        GameObject.Find("Canvas").transform.Find("MultiplayerPage/RightBlock/FriendBlock/TogglePrivate").gameObject.GetComponent<Toggle>().interactable = true;
                     }
                     else
                     {
-                        GameObject.Find("Canvas/MultiplayerPage/RightBlock/FriendBlock/TogglePrivate").SetActive(false);
-                        GameObject.Find("Canvas/MultiplayerPage/RightBlock/FriendBlock/TogglePrivate").GetComponent<Toggle>().interactable = false;
+                        GameObject.Find("Canvas").transform.Find("MultiplayerPage/RightBlock/FriendBlock/TogglePrivate").gameObject.SetActive(false);
+                        GameObject.Find("Canvas").transform.Find("MultiplayerPage/RightBlock/FriendBlock/TogglePrivate").gameObject.GetComponent<Toggle>().interactable = false;
                     }
                     break;
                 case "listserver_block":

@@ -9,6 +9,12 @@ public class ls_garagemain : MonoBehaviour {
 	public lsCar[] cars;			//машины гаража по id, carobj - объект сцены
 	public Text MoneyCount;
 
+	//Показ машины гаража (other/garage) и баланса при входе
+	void Start(){
+		OpenDonateCar(PrefsJSON.GetInt("other", "garage"));
+		UpdateCost();
+	}
+
 	//Показ баланса после покупки
 	public void UpdateCost(){
 		MoneyCount.text = "" + MoneyTransaction.GetMoney();

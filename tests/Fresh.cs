@@ -18,6 +18,11 @@ public abstract class Fresh : IDisposable
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
         EngineHost.Reset();
+        PhotonNetwork.Reset();
+        BrainCloud.BrainCloudClient.Reset();
+        AndroidNativeStandIn.Reset();
+        AppodealAds.Unity.Api.Appodeal.Reset();
+        GameServers.Reset();
         EngineHost.Log = printed.Add;
         PrefsJSON.RefreshJSON();
         MoneyTransaction.Refresh();

@@ -1,7 +1,5 @@
 // Plays the part of Unity's MainMenu scene file: the objects, components and inspector values the
 // menu's code looks up or reads, by its names and paths; art and prefabs are blank placeholders.
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,7 +31,7 @@ namespace Scenes
             menu.CarsImages = Blanks("car", 12);
             menu.MapPreviewImages = Blanks("map", 2);
             menu.VKSubscribe = Hidden("Canvas/MainPage/VKSubscribe", Btn);
-            menu.ContentSelectLogoClan = O("Canvas/popUpSelectLogo/Scroll View/Viewport/Content").transform;
+            menu.ContentSelectLogoClan = O("Canvas/popUpSelectLogo/ScrollView/Viewport/Content").transform;
             Hidden("Canvas/popUpSelectLogo");
             O("Canvas/MainPage/EnterAccount/icon", Img);
             O("Canvas/PlayPage/Window/Multiplayer", Img, Btn);
@@ -41,8 +39,7 @@ namespace Scenes
             Hidden("Canvas/buy_app");
 
             Hidden("Canvas/BonusCodePage/Window/Preloader");
-            O("Canvas/BonusCodePage/Window/InputField", Inp);
-            O("Canvas/BonusCodePage/Window/InputField/Text", Txt);
+            C<InputField>("Canvas/BonusCodePage/Window/InputField").textComponent = C<Text>("Canvas/BonusCodePage/Window/InputField/Text");
 
             Settings settings = main.GetComponent<Settings>();
             settings.VolumeText = C<Text>("Canvas/SettingsPage/Window/Volume/Text");
@@ -66,7 +63,7 @@ namespace Scenes
             O(level + "PreviewMapBG/ButtonSelectCar/CarIcon", Img);
             O(level + "PreviewMapBG/ButtonSelectBonus/BonusIcon", Img);
 
-            menu.CanvasObjSelectCar = O("Canvas/SelectCar/window/Scroll View/Viewport/Content");
+            menu.CanvasObjSelectCar = O("Canvas/SelectCar/window/ScrollView/Viewport/Content");
             GameObject row = In(menu.CanvasObjSelectCar, "0", Img, Btn, typeof(ClickButton));
             In(row, "car_icon", Img);
             In(row, "car_name", Txt);
@@ -84,7 +81,7 @@ namespace Scenes
             O(mp + "LeftBlock/NickMP", Txt);
             O(mp + "RightBlock/ListBlock/StatsServers", Txt);
             Hidden(mp + "RightBlock/ListBlock/ListServer/Connect", Btn);
-            connect.ContentListServer = O(mp + "RightBlock/ListBlock/ListServer/Scroll View/Viewport/Content");
+            connect.ContentListServer = O(mp + "RightBlock/ListBlock/ListServer/ScrollView/Viewport/Content");
             O(mp + "RightBlock/FriendBlock/InputField", Inp);
             O(mp + "RightBlock/FriendBlock/TogglePrivate", typeof(Toggle));
             connect.popUpMP = Hidden("Canvas/popUpMP");
@@ -96,7 +93,7 @@ namespace Scenes
             In(server, "BGClick", Img, Btn, typeof(ClickButton));
 
             main.GetComponent<Donate>().PriceText = Enumerable.Range(0, 6).Select(i => C<Text>("Canvas/ShopPage/DonateBlock/monets" + i + "/Price")).ToArray();
-            GameObject shop = main.GetComponent<MonetShop>().ContentMonetShop = O("Canvas/ShopPage/MonetShopBlock/Scroll View/Viewport/Content");
+            GameObject shop = main.GetComponent<MonetShop>().ContentMonetShop = O("Canvas/ShopPage/MonetShopBlock/ScrollView/Viewport/Content");
             foreach (string name in new[] { "money_x", "power", "fuel", "wheel_power" }) In(shop, name, Img, Btn);
             O("Canvas/PopUpBonus/win/Text", Txt);
 
@@ -141,10 +138,10 @@ namespace Scenes
             Hidden(friends + "Loader");
             Hidden(friends + "NoneFriends");
             O(friends + "InfoText", Txt);
-            rel.ContentFriendList = O(friends + "Scroll View/Viewport/Content").transform;
+            rel.ContentFriendList = O(friends + "ScrollView/Viewport/Content").transform;
             Hidden(top.TrimEnd('/'));
             Hidden(top + "Loader");
-            rel.ContentTopList = O(top + "Scroll View/Viewport/Content").transform;
+            rel.ContentTopList = O(top + "ScrollView/Viewport/Content").transform;
             GameObject friend = rel.PrefabFriendListBlock = Prefab("FriendListBlock", Img);
             In(friend, "Nickname", Txt);
             In(friend, "Avatar", Img);
@@ -167,7 +164,7 @@ namespace Scenes
             O(my + "InfoClan/DeleteClanBtn", Img, Btn);
             O(my + "InfoClan/RemoveMeBtn", Img, Btn);
             Hidden(my + "InfoClan/ListMembers/Prealoder");
-            rel.ContentMembersClan = O(my + "InfoClan/ListMembers/Scroll View/Viewport/Content").transform;
+            rel.ContentMembersClan = O(my + "InfoClan/ListMembers/ScrollView/Viewport/Content").transform;
             rel.ContentBonusClan = O(clans + "BonusClan/Content").transform;
             for (int i = 0; i < 6; i++)
             {
@@ -181,50 +178,14 @@ namespace Scenes
             Hidden(search + "SearchNull");
             O(search + "ScrollViewFriendSearch/Viewport/Content");
 
-            Achievement achievement = C<Achievement>("Achievements");
-            achievement.achiv_list = O("Achievements/List");
-            achievement.content = (RectTransform)O("Achievements/List/Scroll View/Viewport/Content", Img).transform;
-            achievement.countText = C<Text>("Achievements/List/Count");
-            O("Achievements/List/Count/Slider", typeof(Slider));
-            achievement.achiv_btn = O("Achievements/Popup", Img, typeof(Animator)).transform;
-            O("Achievements/Popup/Title", Txt);
-            O("Achievements/Popup/Name", Txt);
-            O("Achievements/Popup/Image/Icon", Img);
-            achievement.icon_default = Blank("achiv_default");
-            AchivInfoWindow info = achievement.infoWindow = C<AchivInfoWindow>("Achievements/InfoWindow");
-            info.img = C<Image>("Achievements/InfoWindow/Icon");
-            info.title = C<Text>("Achievements/InfoWindow/Title");
-            info.description = C<Text>("Achievements/InfoWindow/Descript");
-            info.award = C<Text>("Achievements/InfoWindow/Award");
-            info.gameObject.SetActive(false);
-            GameObject achivBlock = achievement.block_prefab = Prefab("AchivBlock", Img);
-            foreach (string name in new[] { "Title", "Award", "Descript" }) In(achivBlock, "Text/" + name, Txt);
-            In(achivBlock, "Ico/Icon", Img);
-            In(achivBlock, "Ico(progress)/Icon/Text", Txt);
-            In(achivBlock, "Ico(progress)/Icon/Image (1)", Img);
-            In(achivBlock, "Ico(progress)").SetActive(false);
-            AchievType d = AchievType.Default, g = AchievType.Progress;
-            achievement.achievements = new List<Achiev> {
-                A(d, 1000, 0), A(d, 1000, 0), A(d, 500, 0),
-                A(g, 500, 10000, 1000, 50000, 2000, 100000, 5000, 500000, 10000, 1000000, 50000, 1000000000),
-                A(d, 2000, 0), A(d, 2000, 0), A(d, 500, 0), A(d, 50000, 0), A(d, 5000, 0), A(d, 5000, 0),
-                A(g, 100, 1, 500, 5, 1000, 10, 2000, 25, 3000, 50, 5000, 100, 7500, 250, 10000, 500, 15000, 1000, 20000, 5000),
-                A(d, 1000, 0), A(d, 1000, 0), A(d, 2000, 0), A(d, 3000, 0),
-                A(g, 500, 10000, 1000, 50000, 2000, 100000, 5000, 500000, 10000, 1000000),
-                A(d, 1000, 0), A(d, 500, 0),
-                A(g, 500, 5, 1000, 10, 2000, 25, 3000, 50, 5000, 100, 7500, 250, 10000, 500, 20000, 1000),
-                A(d, 2000, 0), A(d, 5000, 0), A(d, 2000, 0), A(d, 3000, 0), A(g, 2000, 5) };
-
-            Toast toast = C<Toast>("Toast");
-            toast.img = C<Image>("Toast");
-            toast.text = new[] { C<Text>("Toast/Text"), C<Text>("Toast/Shadow") };
+            Shared.Achievements();
+            Shared.Toast();
 
             GameObject reporter = O("Admin/Reporter", typeof(AP1), typeof(Reporter));
             O("Admin/Reporter/CanvasReport/Window/ScrollView/Viewport/Content/Text", Txt);
             Hidden("Admin/Reporter/CanvasReport/Window");
             reporter.GetComponent<Reporter>().ButtonOpen = Hidden("Admin/Reporter/CanvasReport/ButtonOpen", Btn);
-            O("Admin/Reporter/CanvasAP/Window/InputFieldCountAP1", Inp);
-            O("Admin/Reporter/CanvasAP/Window/InputFieldCountAP1/Text", Txt);
+            C<InputField>("Admin/Reporter/CanvasAP/Window/InputFieldCountAP1").textComponent = C<Text>("Admin/Reporter/CanvasAP/Window/InputFieldCountAP1/Text");
             Hidden("Admin/Reporter/CanvasAP/Window");
             reporter.GetComponent<AP1>().ButtonOpen = Hidden("Admin/Reporter/CanvasAP/ButtonOpen", Btn);
             reporter.SetActive(false);
@@ -236,13 +197,6 @@ namespace Scenes
             Hidden("CanvasScreenShot/ScreenShot");
             Hidden("CanvasScreenShot");
             main.GetComponent<SaveGame>().PictureSave = new Texture2D(1, 1);
-        }
-
-        static Achiev A(AchievType type, params int[] awardSum)
-        {
-            Achiev a = new Achiev { type = type, data = new List<AData>() };
-            for (int i = 0; i < awardSum.Length; i += 2) a.data.Add(new AData { award = awardSum[i], sum = awardSum[i + 1] });
-            return a;
         }
     }
 }

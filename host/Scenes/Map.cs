@@ -72,7 +72,7 @@ namespace Scenes
                 .Select(p => Hidden(c + p)).Concat(new[] { achievements.achiv_list }).ToArray();
             achievements.achiv_list.SetActive(false);
             ms.FastPanel = Hidden(c + "MainScreen/FastPanel");
-            ms.SpriteIcons = new[] { "avarika_off", "avarika_on", "fast_panel_close", "fast_panel_open" }.Select(Blank).ToArray();
+            ms.SpriteIcons = new[] { "avarika_off", "avarika_on", "fast_panel_shown", "fast_panel_hidden" }.Select(Blank).ToArray();
             ms.CrashToRepairBtn = Hidden(c + "MainScreen/CrashToRepairBtn", Btn);
             ms.Beeps = Enumerable.Range(0, 6).Select(i => new AudioClip { name = "beep" + i, length = 1f }).ToArray();
             ms.ColorNick = Enumerable.Range(0, 10).Select(i => new Color(i / 10f, 1f - i / 10f, 0.5f)).ToArray();

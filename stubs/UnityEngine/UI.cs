@@ -137,6 +137,8 @@ namespace UnityEngine.UI
         // 0 means no limit.
         public int characterLimit;
         public bool isFocused;
+        // The Text that shows what was typed, as the engine's input field writes it.
+        public Text textComponent;
         string current = "";
 
         public string text
@@ -147,6 +149,7 @@ namespace UnityEngine.UI
                 string v = value ?? "";
                 if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
                 current = v;
+                if (textComponent != null) textComponent.text = v;
             }
         }
 

@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 
 public class WheelController : MonoBehaviour {
-	public enum FrictionPresets { Generic }
+	public enum FrictionPresets { Custom, Generic }  // surface type N selects preset N + 1, so the default surface is Generic
 
 	[Serializable]
 	public class Friction {
