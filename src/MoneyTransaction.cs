@@ -34,13 +34,13 @@ public class MoneyTransaction {
 
                money += val;
                SaveMoney();
-               // Holds the last change, which AddExp uses to work out experience, so it has to be
-               // set before AddExp runs.
-               tempMoney = val;
                if (show_toast) Toast.Show("" + Lang.mess["credited_with"] + ": " + val + " " + Lang.mess["coin"]);
 
                Achievement.AddProgress(3, val);
                SaveForAllMoney(val);
+               // Holds the last change, which AddExp uses to work out experience, so it has to be
+               // set before AddExp runs, and after AddProgress, whose awards add money themselves.
+               tempMoney = val;
 
                // Experience and multiplayer score are only granted when the MAIN object carries a
                // MainScript. If MAIN is missing, the exception is caught and false is returned.

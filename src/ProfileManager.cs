@@ -89,6 +89,8 @@ public class ProfileManager : MonoBehaviour {
         if (currentExp >= fullExp)
         {
             currentExp = currentExp - fullExp;
+            // Stored before AddLevel, whose level-up award adds experience again on top of it.
+            PrefsJSON.Set("player", "exp", ""+currentExp);
             AddLevel(1);
         }
 
@@ -114,6 +116,8 @@ public class ProfileManager : MonoBehaviour {
             ChangeFullExp();
             Toast.Show("" + Lang.mess["new_level"] + ": "+currentLevel);
             PrefsJSON.Set("player", "level", ""+currentLevel);
+            // Achievement 0 is the level-up entry: it pays its award on every new level.
+            Achievement.Unlock(0);
         }
     }
 
