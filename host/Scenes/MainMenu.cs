@@ -177,6 +177,7 @@ namespace Scenes
             Hidden(search + "LoaderSearch");
             Hidden(search + "SearchNull");
             O(search + "ScrollViewFriendSearch/Viewport/Content");
+            In(menu.PrefabListFriends = Prefab("ListFriends", Img, Btn), "Nickname", Txt);
 
             Shared.Achievements();
             Shared.Toast();

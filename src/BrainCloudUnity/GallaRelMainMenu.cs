@@ -470,7 +470,7 @@ namespace BrainCloudUnity
                         RemoveFriend(GO.transform.Find("ButtonDelete").GetComponent<Values>().str);
                     });
 
-                    if (data["data"]["response"]["data"]["friends"][i]["summaryFriendData"].AsBool == true)
+                    if (data["data"]["response"]["data"]["friends"][i]["online"].AsBool == true)
                     {
                         count++;
                         GO.transform.Find("Status").transform.Find("On").gameObject.SetActive(true);
@@ -628,6 +628,18 @@ namespace BrainCloudUnity
 
         private void SuccessSearchFriend(string responseData, object cbObject)
         {
+            JSONNode data = SimpleJSON.JSONNode.Parse(responseData);
+            GameObject.Find("FriendSearchPage").transform.Find("Background").Find("LoaderSearch").gameObject.SetActive(false);
+            GameObject.Find("FriendSearchPage").transform.Find("Background").Find("SearchNull").gameObject.SetActive(data["data"]["matches"].Count <= 0);
+            for (int i = 0; i < data["data"]["matches"].Count; i++)
+            {
+                string _playerId = data["data"]["matches"][i]["profileId"].AsString;
+                GameObject GO = Instantiate(GameObject.Find("MAIN").GetComponent<MainMenu>().PrefabListFriends, new Vector3(0.0f, 0.0f, 0), Quaternion.identity);
+                GO.transform.parent = GameObject.Find("FriendSearchPage").transform.Find("Background").Find("ScrollViewFriendSearch").Find("Viewport").Find("Content");
+                GO.transform.localScale =  new Vector3(1f,1f);
+                GO.transform.Find("Nickname").GetComponent<Text>().text = data["data"]["matches"][i]["playerName"].AsString;
+                GO.GetComponent<Button>().onClick.AddListener(() => { AddFriend(_playerId); });
+            }
         }
 
         private void ErrorSearchFriend(int status, int reasonCode, string jsonError, object cbObject)

@@ -33,7 +33,7 @@ namespace BrainCloud
         // ---- request queue ----
         class Call
         {
-            public string Op; public bool IsAuth; public Profile Who;
+            public string Op; public bool IsAuth; public Profile Who; public int Frame;
             public Func<Profile, JsonNode> Run; public SuccessCallback Ok; public FailureCallback Fail; public object CbObject;
         }
         static List<Call> queue = new List<Call>();
@@ -44,18 +44,18 @@ namespace BrainCloud
         // the "data" part of the answer or throws BcError.
         internal static void Send(string op, Func<Profile, JsonNode> run, SuccessCallback ok, FailureCallback fail, object cbObject, bool isAuth = false)
         {
-            queue.Add(new Call { Op = op, IsAuth = isAuth, Who = actingAs, Run = run, Ok = ok, Fail = fail, CbObject = cbObject });
+            queue.Add(new Call { Op = op, IsAuth = isAuth, Who = actingAs, Frame = Time.frameCount, Run = run, Ok = ok, Fail = fail, CbObject = cbObject });
             EngineHost.OnFrame -= Pump;
             EngineHost.OnFrame += Pump;
         }
 
-        // Runs the requests queued before this frame in order. Requests made before sign-in wait for
-        // a sign-in of the same batch; without one they fail with "no session".
+        // Runs, in order, the requests made in an earlier frame. Requests made before sign-in wait
+        // for a sign-in of the same batch; without one they fail with "no session".
         static void Pump()
         {
-            if (queue.Count == 0) return;
-            List<Call> batch = queue;
-            queue = new List<Call>();
+            List<Call> batch = queue.FindAll(c => c.Frame != Time.frameCount);
+            if (batch.Count == 0) return;
+            queue.RemoveAll(c => c.Frame != Time.frameCount);
             List<Call> waiting = new List<Call>();
             for (int i = 0; i < batch.Count; i++)
             {
