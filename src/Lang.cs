@@ -962,6 +962,8 @@ public class Lang : MonoBehaviour
 
                     mess.Add("timeout", "Похоже на вашем устройстве отсутствует интернет, без интернета вам будет не доступен некоторый функционал");
                     mess.Add("timeout_mp", "Похоже на вашем устройстве отсутствует интернет, без интернета вам не доступна игра по сети");
+                    mess.Add("za_bonus", "За личный бонус");
+                    mess.Add("za_clanbonus", "За клан-бонус");
                     break;
                 }
             // Case 2 is English. It is also what any device language other than Russian or
@@ -1367,6 +1369,8 @@ public class Lang : MonoBehaviour
                     // languages they hold separate longer messages.
                     mess.Add("timeout", "There is no internet");
                     mess.Add("timeout_mp", "There is no internet");
+                    mess.Add("za_bonus", "For the personal bonus");
+                    mess.Add("za_clanbonus", "For the clan bonus");
                     break;
                 }
         }

@@ -91,7 +91,7 @@ public class Mission : MonoBehaviour
                 {
                     StartMissionObj p_miss = Missions[time_m_id].StartMission.GetComponent<StartMissionObj>();
 
-                    GameObject.Find("MissionWindow/Image/ButtonDisable").SetActive(!allow_gryz);
+                    GameObject.Find("MissionWindow").transform.Find("Image/ButtonDisable").gameObject.SetActive(!allow_gryz);
 
                     string tmp_timer = "";
                     // timer is in seconds; under 60 the integer division gives 0 and the

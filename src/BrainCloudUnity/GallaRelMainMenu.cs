@@ -259,7 +259,8 @@ namespace BrainCloudUnity
                 else
                 {
                     GameObject.Find("Admin").transform.Find("Reporter").gameObject.SetActive(false);
-                    GameObject.Find("Admin").transform.Find("Reporter").GetComponent<AP1>().Visible(false);
+                    // AP1 removes itself on the first hidden sign-in; a later sign-in (after a cloud load) finds none.
+                    if (GameObject.Find("Admin").transform.Find("Reporter").GetComponent<AP1>()) GameObject.Find("Admin").transform.Find("Reporter").GetComponent<AP1>().Visible(false);
                 }
             }
 

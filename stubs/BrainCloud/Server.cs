@@ -92,6 +92,8 @@ namespace BrainCloud
             if (string.IsNullOrEmpty(universalId)) throw new BcError(40206, "Empty universal id");
             if (profiles.Values.Any(x => x.UniversalId == universalId)) throw new BcError(40212, "Universal id in use: " + universalId);
             Profile p = new Profile { Id = Guid.NewGuid().ToString(), UniversalId = universalId, Password = password ?? "", Name = name ?? "" };
+            // The setting BRAINCLOUD_TESTERS lists the universal ids (comma-separated) that are made testers.
+            p.Tester = (Environment.GetEnvironmentVariable("BRAINCLOUD_TESTERS") ?? "").Split(',').Contains(universalId);
             profiles[p.Id] = p;
             return p;
         }
