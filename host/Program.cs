@@ -67,7 +67,13 @@ public static class Shell
                 case "dialog": MobileNativeDialog.AnswerOpen(w[1] == "yes"); EngineHost.Frame(); break;
                 case "saves": GooglePlaySavedGamesManager.AnswerPicker(w[1] == "new" ? null : w[2]); EngineHost.Frames(2); break;
                 case "remote":
-                    if (w[1] == "join") EngineHost.Log("remote " + PhotonNetwork.RemoteJoin(w[2]) + " joined");
+                    if (w[1] == "join")
+                    {
+                        // The other player has a brainCloud profile of its own; its id is the player's "UserId".
+                        string userId = BrainCloud.BrainCloudClient.AddPlayer(Guid.NewGuid().ToString(), "", w[2]);
+                        int id = PhotonNetwork.RemoteJoin(w[2], new ExitGames.Client.Photon.Hashtable { { "UserId", userId } });
+                        EngineHost.Log("remote " + id + " joined (UserId " + userId + ")");
+                    }
                     else if (w[1] == "leave") PhotonNetwork.RemoteLeave(int.Parse(w[2]));
                     else PhotonNetwork.RemoteRpc(int.Parse(w[2]), w[3], w.Skip(4).ToArray<object>());
                     EngineHost.Frames(2);

@@ -71,7 +71,7 @@ public class ChatManager : MonoBehaviour {
 			GameObject message = (GameObject)Instantiate (prefabMessage, new Vector3 (0, 0, 0), Quaternion.identity);
 			message.transform.parent = contentMessage;
 			message.transform.localScale = new Vector3 (1, 1);
-			message.GetComponentInChildren<Text> ().text = end_text;
+			message.GetComponentInChildren<Text> (true).text = end_text;
 
 			message.AddComponent<Button>();
 			// Tapping a message starts a reply addressed to its sender.
@@ -154,6 +154,10 @@ public class ChatManager : MonoBehaviour {
 	}
 
 	void ShowInfoServer() {
+		infoServerText.text = Lang.mess ["players"] + ": " + PhotonNetwork.room.playerCount + "/" + PhotonNetwork.room.maxPlayers
+		+ " | " + Lang.mess ["map"] + ": " + Lang.mess ["map_" + PhotonNetwork.room.customProperties["map"]]
+		+ " | " + Lang.mess["ping"] + ": " + PhotonNetwork.GetPing() +" "+Lang.mess["ms"];
+		nameServerText.text = Lang.mess ["name_server"] + ": '" + PhotonNetwork.room.name + "'";
 	}
 
 	public void Refresh() {

@@ -269,7 +269,7 @@ public class ConnectInMenu : MonoBehaviour
     {
         string input_text = GameObject.Find("Canvas/MultiplayerPage/RightBlock/FriendBlock/InputField").GetComponent<InputField>().text;
         // The toggle means private, so its value is inverted to get room visibility.
-        bool toogle_visible = !GameObject.Find("Canvas/MultiplayerPage/RightBlock/FriendBlock/TogglePrivate").GetComponent<Toggle>().isOn;
+        bool toogle_visible = !GameObject.Find("Canvas").transform.Find("MultiplayerPage/RightBlock/FriendBlock/TogglePrivate").GetComponent<Toggle>().isOn;
 
         if (input_text.Length >= 3 && input_text.Length <= 10)
         {

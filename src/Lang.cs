@@ -964,6 +964,7 @@ public class Lang : MonoBehaviour
                     mess.Add("timeout_mp", "Похоже на вашем устройстве отсутствует интернет, без интернета вам не доступна игра по сети");
                     mess.Add("za_bonus", "За личный бонус");
                     mess.Add("za_clanbonus", "За клан-бонус");
+                    mess.Add("kiks2", "Кикнут с комнаты");
                     break;
                 }
             // Case 2 is English. It is also what any device language other than Russian or
@@ -1371,6 +1372,7 @@ public class Lang : MonoBehaviour
                     mess.Add("timeout_mp", "There is no internet");
                     mess.Add("za_bonus", "For the personal bonus");
                     mess.Add("za_clanbonus", "For the clan bonus");
+                    mess.Add("kiks2", "Kicked from the room");
                     break;
                 }
         }

@@ -50,6 +50,7 @@ public class VehicleMobileInput : MonoBehaviour {
 	/// follows the driving pedal.
 	/// </summary>
 	void Update () {
+		if (!MainScript.car) return;	//машина ушла вместе с комнатой (потеря связи)
 		CarController controller = MainScript.car.GetComponent<CarController> ();
 		bool drive = MS.is_engine && ParamCar.amount_fuel > 0;
 		float throttle = 0;

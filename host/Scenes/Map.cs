@@ -35,7 +35,7 @@ namespace Scenes
                 typeof(Settings), typeof(ProfileManager));
             O("Level/Canvas", typeof(Canvas));
 
-            // The main screen.
+            // The screens and windows that the map's code finds by path.
             O(c + "MainScreen/ButtonsControl/SWheelUI");
             O(c + "MainScreen/OpenFastPanel", Img);
             O(c + "MainScreen/FastPanel/Avarika", Img);
@@ -65,6 +65,7 @@ namespace Scenes
             foreach (string name in new[] { "Text", "Count" }) O(c + "VoteKickWin/" + name, Txt);
             O(c + "Ticker/Mask", Img);
             O(c + "Ticker", typeof(Animator), typeof(Ticker)).GetComponent<Ticker>().text = C<Text>(c + "Ticker/Mask/Text");
+            C<Ticker>(c + "Ticker").scrollSpeed = 100;
 
             MainScript ms = main.GetComponent<MainScript>();
             Achievement achievements = Shared.Achievements();

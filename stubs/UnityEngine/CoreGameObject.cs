@@ -76,9 +76,9 @@ namespace UnityEngine
             return r.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            Component[] all = GetComponentsInChildren(typeof(T), false);
+            Component[] all = GetComponentsInChildren(typeof(T), includeInactive);
             return all.Length > 0 ? (T)(object)all[0] : default(T);
         }
         Component[] GetComponentsInChildren(Type type, bool includeInactive)
