@@ -480,7 +480,7 @@ namespace UnityEngine
                 return;
             }
             foreach (GameObject go in objects.ToArray())
-                if (!go.destroyed && go.transform.parentValue == null && !go.dontDestroy && !go.isPrefab) DestroyNow(go);
+                if (!go.destroyed && go.transform.parentValue == null && !go.dontDestroy) DestroyNow(go);  // prefabs too: each set-up makes its own
             Compact();
             Application.loadedLevelName = name;
             Time.levelLoadTime = Time.time;

@@ -26,7 +26,7 @@ namespace UnityEngine
         public static void Frame() { Engine.Frame(); }
         public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
 
-        // A prefab: an object outside the scene (never active, not found, not destroyed by loads) to Instantiate from.
+        // A prefab: an object outside the scene (never active, not found) to Instantiate from; the next scene load destroys it.
         // Parent its children to it before adding their components.
         public static GameObject Prefab(string name) { return new GameObject(name) { isPrefab = true }; }
 
