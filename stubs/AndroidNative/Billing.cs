@@ -35,7 +35,6 @@ public class BillingResult {
 	}
 
 	public bool isSuccess { get { return response == RESPONSE_OK; } }
-	public bool isFailure { get { return !isSuccess; } }
 }
 
 public class AndroidInventory {

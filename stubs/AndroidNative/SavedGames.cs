@@ -25,7 +25,6 @@ public class GP_Snapshot {
 
 public class GP_SpanshotLoadResult {
 	public bool isSuccess;
-	public bool isFailure { get { return !isSuccess; } }
 	public GP_Snapshot Snapshot;
 
 	public GP_SpanshotLoadResult(bool success, GP_Snapshot snapshot) {

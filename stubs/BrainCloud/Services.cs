@@ -88,7 +88,7 @@ namespace BrainCloud
 
     public class BrainCloudSocialLeaderboard
     {
-        public enum SortOrder { HIGH_TO_LOW, LOW_TO_HIGH }
+        public enum SortOrder { HIGH_TO_LOW }
 
         public void PostScoreToLeaderboard(string leaderboardId, long score, string jsonData, SuccessCallback success = null, FailureCallback failure = null, object cbObject = null)
         {

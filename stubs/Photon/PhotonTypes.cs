@@ -14,7 +14,6 @@ namespace Photon
 {
     public class MonoBehaviour : UnityEngine.MonoBehaviour
     {
-        public PhotonView photonView { get { return GetComponent<PhotonView>(); } }
     }
 }
 

@@ -1,5 +1,5 @@
 // Stand-in for the SimpleJSON library (a small JSON tree: parse, write, lazy creation, As* reads,
-// Base64 and compressed Base64 save/load). Written from what the game's code calls.
+// compressed Base64 save/load). Written from what the game's code calls.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,7 +28,6 @@ namespace SimpleJSON
         public virtual string Value { get { return ""; } set { } }
         public virtual int Count { get { return 0; } }
         public virtual IEnumerable<string> Keys { get { yield break; } }
-        public virtual IEnumerable<JSONNode> Children { get { yield break; } }
 
         // True for a missing node (not assigned yet) and for a JSON null.
         internal virtual bool IsNullLike { get { return false; } }
@@ -39,7 +38,6 @@ namespace SimpleJSON
         public virtual void AddGSerge(string key, JSONNode item) { Add(key, item); }
         public virtual JSONNode Remove(string key) { return null; }
         public virtual JSONNode Remove(int index) { return null; }
-        public virtual JSONNode Remove(JSONNode node) { return null; }
 
         public string AsString { get { return Value; } }
 
@@ -79,9 +77,6 @@ namespace SimpleJSON
                 return AsDouble != 0;
             }
         }
-
-        public JSONArray AsArray { get { return Resolve() as JSONArray; } }
-        public JSONClass AsObject { get { return Resolve() as JSONClass; } }
 
         internal virtual JSONNode Resolve() { return this; }
 
@@ -124,11 +119,6 @@ namespace SimpleJSON
 
         public static JSONNode Parse(string text) { return JSONParser.Parse(text); }
 
-        public string SaveToBase64()
-        {
-            return Convert.ToBase64String(Encoding.UTF8.GetBytes(ToString()));
-        }
-
         public string SaveToCompressedBase64()
         {
             byte[] raw = Encoding.UTF8.GetBytes(ToString());
@@ -142,13 +132,6 @@ namespace SimpleJSON
 
         // Empty text loads as an empty object (nothing saved yet); text that is not a saved tree
         // gives null.
-        public static JSONNode LoadFromBase64(string base64)
-        {
-            if (string.IsNullOrEmpty(base64)) return new JSONClass();
-            try { return Parse(Encoding.UTF8.GetString(Convert.FromBase64String(base64))); }
-            catch (FormatException) { return null; }
-        }
-
         public static JSONNode LoadFromCompressedBase64(string base64)
         {
             if (string.IsNullOrEmpty(base64)) return new JSONClass();
@@ -238,11 +221,6 @@ namespace SimpleJSON
             get { foreach (KeyValuePair<string, JSONNode> kv in items.ToArray()) yield return kv.Key; }
         }
 
-        public override IEnumerable<JSONNode> Children
-        {
-            get { foreach (KeyValuePair<string, JSONNode> kv in items.ToArray()) yield return kv.Value; }
-        }
-
         // Without a key, the item gets a fresh key made from its position.
         public override void Add(string key, JSONNode item)
         {
@@ -276,13 +254,6 @@ namespace SimpleJSON
             JSONNode old = items[index].Value;
             items.RemoveAt(index);
             return old;
-        }
-
-        public override JSONNode Remove(JSONNode node)
-        {
-            for (int i = 0; i < items.Count; i++)
-                if (ReferenceEquals(items[i].Value, node)) return Remove(i);
-            return null;
         }
 
         internal override void Write(StringBuilder sb)
@@ -325,26 +296,11 @@ namespace SimpleJSON
         }
 
         public override int Count { get { return items.Count; } }
-        public override IEnumerable<JSONNode> Children { get { foreach (JSONNode n in items.ToArray()) yield return n; } }
 
         public override void Add(string key, JSONNode item) { items.Add(Stored(item)); }
         public override void AddGSerge(string key, JSONNode item) { items.Add(Stored(item)); }
 
         public override JSONNode Remove(string key) { return null; }
-
-        public override JSONNode Remove(int index)
-        {
-            if (index < 0 || index >= items.Count) return null;
-            JSONNode old = items[index];
-            items.RemoveAt(index);
-            return old;
-        }
-
-        public override JSONNode Remove(JSONNode node)
-        {
-            int i = items.FindIndex(n => ReferenceEquals(n, node));
-            return i >= 0 ? Remove(i) : null;
-        }
 
         internal override void Write(StringBuilder sb)
         {
@@ -358,8 +314,8 @@ namespace SimpleJSON
         }
     }
 
-    // A single value. Made from a string it is written quoted; the parser (and the number/bool
-    // constructors) mark numbers, true/false and null, which are written bare.
+    // A single value. Made from a string it is written quoted; the parser marks numbers,
+    // true/false and null, which are written bare.
     public class JSONData : JSONNode
     {
         internal enum Kind { String, Number, Bool, Null }
@@ -368,10 +324,6 @@ namespace SimpleJSON
         Kind kind;
 
         public JSONData(string value) { this.value = value ?? ""; kind = Kind.String; }
-        public JSONData(int value) { this.value = value.ToString(CultureInfo.InvariantCulture); kind = Kind.Number; }
-        public JSONData(double value) { this.value = value.ToString("R", CultureInfo.InvariantCulture); kind = Kind.Number; }
-        public JSONData(float value) : this((double)value) { }
-        public JSONData(bool value) { this.value = value ? "true" : "false"; kind = Kind.Bool; }
         internal JSONData(string value, Kind kind) { this.value = value; this.kind = kind; }
 
         internal static JSONData Null() { return new JSONData("", Kind.Null); }
@@ -455,7 +407,6 @@ namespace SimpleJSON
 
         public override int Count { get { JSONNode t = Current(); return (object)t != null ? t.Count : 0; } }
         public override IEnumerable<string> Keys { get { JSONNode t = Current(); return (object)t != null ? t.Keys : base.Keys; } }
-        public override IEnumerable<JSONNode> Children { get { JSONNode t = Current(); return (object)t != null ? t.Children : base.Children; } }
 
         public override void Add(string k, JSONNode item)
         {
@@ -470,8 +421,6 @@ namespace SimpleJSON
         }
 
         public override JSONNode Remove(string k) { JSONNode t = Current(); return (object)t != null ? t.Remove(k) : null; }
-        public override JSONNode Remove(int index) { JSONNode t = Current(); return (object)t != null ? t.Remove(index) : null; }
-        public override JSONNode Remove(JSONNode node) { JSONNode t = Current(); return (object)t != null ? t.Remove(node) : null; }
 
         internal override void Write(StringBuilder sb)
         {

@@ -16,8 +16,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
         public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObjectValue.GetComponentInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObjectValue.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value) { gameObjectValue.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

@@ -62,7 +62,6 @@ namespace UnityEngine
         public bool isDone { get { return m_done; } }
         public string error { get { return m_error; } }
         public string text { get { return m_done ? m_text : ""; } }
-        public byte[] bytes { get { return m_done ? Encoding.UTF8.GetBytes(m_text) : new byte[0]; } }
         public void Dispose() { }
     }
 }

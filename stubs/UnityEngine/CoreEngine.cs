@@ -32,9 +32,6 @@ namespace UnityEngine
         internal static void ComponentAdded(Component c)
         {
             GameObject go = c.gameObject;
-            foreach (RequireComponent rc in c.GetType().GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (rt != null && go.GetComponent(rt) == null) go.AddComponent(rt);
             if ((c.GetType().Namespace == "UnityEngine.UI" || c is Canvas) && !(go.transform is RectTransform)) UseRectTransform(go);
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb == null) return;

@@ -82,7 +82,6 @@ namespace UnityEngine
             }
             Engine.ActiveChanged(gameObject, was);
         }
-        public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string path)

@@ -40,7 +40,6 @@ namespace UnityEngine
         }
         static float Wrap(double r) { float a = (float)(r * 180.0 / Math.PI) % 360f; if (a < 0) a += 360f; return a >= 360f ? 0f : a + 0f; }
 
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized;

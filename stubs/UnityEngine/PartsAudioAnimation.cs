@@ -29,14 +29,11 @@ namespace UnityEngine
             playing = true;
             endTime = Time.time + (clip != null ? clip.length : 0f);
         }
-        public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip clip) { }
     }
 
     public class AudioListener : Behaviour
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 
     public class AnimationClip : Object
@@ -69,24 +66,17 @@ namespace UnityEngine
             playing = animation;
             return true;
         }
-        public bool isPlaying { get { return playing != null; } }
-        public void Stop() { playing = null; foreach (AnimationState s in states) s.enabled = false; }
         public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
     }
 
     // Parameters are kept by name; no state machine runs.
     public class Animator : Behaviour
     {
-        public Dictionary<string, float> floats = new Dictionary<string, float>();
         public Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public HashSet<string> triggers = new HashSet<string>();
-        public string playing;
 
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void Play(string stateName) { playing = stateName; }
     }
 }

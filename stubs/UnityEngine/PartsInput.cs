@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Stationary }
 
     public struct Touch
     {
@@ -21,8 +21,6 @@ namespace UnityEngine
         public static void SimulateTouch(bool on) { touching = on; }
 
         public static int touchCount { get { return touching ? 1 : 0; } }
-
-        public static Touch[] touches { get { return touching ? new[] { GetTouch(0) } : new Touch[0]; } }
 
         public static Touch GetTouch(int index)
         {

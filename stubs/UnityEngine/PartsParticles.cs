@@ -1,11 +1,11 @@
 // Part of the Unity engine stand-in (plain parts, particles): a particle system keeps its module
-// settings and whether it is playing; no particles are made. Modules are small views on the
+// settings; no particles are made. Modules are small views on the
 // system, so `var main = ps.main; main.startSpeed = 2;` changes the system, as in the engine.
 using System;
 
 namespace UnityEngine
 {
-    public enum ParticleSystemSimulationSpace { Local, World, Custom }
+    public enum ParticleSystemSimulationSpace { Local }
 
     public class ParticleSystemRenderer : Renderer { }
 
@@ -41,11 +41,9 @@ namespace UnityEngine
         bool rotEnabled, rotSeparateAxes;
         MinMaxCurve rotX, rotY, rotZ;
         float rotXMul = 1f, rotYMul = 1f, rotZMul = 1f;
-        bool playing;
 
-        public bool isPlaying { get { return playing; } }
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
+        public void Play() { }
+        public void Stop() { }
 
         public MainModule main { get { return new MainModule(this); } }
         public EmissionModule emission { get { return new EmissionModule(this); } }

@@ -5,20 +5,20 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+    public enum ForceMode { Force }
+    public enum RigidbodyInterpolation { None, Interpolate }
 
     [Flags]
     public enum RigidbodyConstraints
     {
         None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
         FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezeAll = 126
     }
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity, centerOfMass;
+        public Vector3 velocity, centerOfMass;
         public float mass = 1f, drag, angularDrag = 0.05f;
         public bool isKinematic;
         public RigidbodyConstraints constraints;
@@ -76,8 +76,6 @@ namespace UnityEngine
         public GameObject gameObject;
         public Collider collider;
         public Transform transform;
-        public Rigidbody rigidbody;
-        public Vector3 relativeVelocity;
     }
 
     public static class Physics
@@ -100,8 +98,6 @@ namespace UnityEngine
             return true;
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Touched(ray.origin, out hitInfo); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Touched(ray.origin, out hitInfo); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Touched(ray.origin, out hitInfo); }
 
         // Rays from a point (wheels looking for the ground) find nothing: there is no ground.

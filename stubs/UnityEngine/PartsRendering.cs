@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture : Object
     {
@@ -23,29 +23,6 @@ namespace UnityEngine
         // There is no screen to read: the texture stays blank.
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
-
-        static readonly byte[] signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
-
-        // A small stand-in image: the PNG signature followed by width and height (big endian).
-        public byte[] EncodeToPNG()
-        {
-            byte[] b = new byte[16];
-            Array.Copy(signature, b, 8);
-            for (int i = 0; i < 4; i++) { b[8 + i] = (byte)(width >> (24 - 8 * i)); b[12 + i] = (byte)(height >> (24 - 8 * i)); }
-            return b;
-        }
-
-        // Reads back the size from bytes made by EncodeToPNG; other non-empty data is accepted as is.
-        public bool LoadImage(byte[] data)
-        {
-            if (data == null || data.Length == 0) return false;
-            if (data.Length >= 16 && data[0] == signature[0] && data[1] == signature[1])
-            {
-                width = (data[8] << 24) | (data[9] << 16) | (data[10] << 8) | data[11];
-                height = (data[12] << 24) | (data[13] << 16) | (data[14] << 8) | data[15];
-            }
-            return true;
-        }
     }
 
     public class Sprite : Object
@@ -76,7 +53,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material shared = new Material();
         bool own;
 
@@ -138,13 +114,10 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
-
         // The active object tagged "MainCamera", if it has a Camera.
         public static Camera main
         {
