@@ -446,24 +446,20 @@ public class MapTests : Fresh
     }
 
     [Fact]
-    public void Restart_respawns_on_a_start_point_and_mainmenu_goes_back_through_the_loading_scene()
+    public void Restart_respawns_on_a_start_point_exitgame_quits_and_mainmenu_goes_back_through_the_loading_scene()
     {
         Arrive();
         Car.transform.position = new Vector3(0, 0, 0);
         Do("call " + Main + " MainScript OpenPage restart");
         Assert.Contains(Enumerable.Range(0, 6), i => GameObject.Find("StartPointCar" + i).transform.position == Car.transform.position);
+        Assert.False(EngineHost.QuitRequested);
+
+        Do("call " + Main + " MainScript OpenPage exitgame");
+        Assert.True(EngineHost.QuitRequested);
 
         Do("call " + Main + " MainScript OpenPage mainmenu");
         Assert.Equal("MainMenu", PlayerPrefs.GetString("loadlevel"));
         Assert.Equal("LoadLevel", Application.loadedLevelName);
-    }
-
-    [Fact]
-    public void Exitgame_quits()
-    {
-        Arrive();
-        Do("call " + Main + " MainScript OpenPage exitgame");
-        Assert.True(EngineHost.QuitRequested);
     }
 
     [Fact]

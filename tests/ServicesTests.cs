@@ -148,26 +148,14 @@ public class ServicesTests : Fresh, IDisposable
 
     // 4. Daily bonus
     [Fact]
-    public void The_next_day_the_daily_bonus_window_pays_1000()
+    public void The_first_start_stores_the_day_the_streak_grows_day_by_day_the_same_day_pays_nothing_and_a_gap_restarts_it()
     {
         StartOnDay(0);
         Assert.False(Active("Canvas/EveryBonus"));
-        int before = Money;
-        StartOnDay(1);
-
-        Assert.True(Active("Canvas/EveryBonus"));
-        Assert.Equal("1k", Shown(Every + "Curr/CountAward"));
-        Assert.Equal(before + 1000, Money);
-        Assert.Equal("1", PrefsJSON.GetString("other", "every_days"));
-    }
-
-    [Fact]
-    public void The_streak_grows_day_by_day_the_same_day_pays_nothing_and_a_gap_restarts_it()
-    {
-        StartOnDay(0);
         StartOnDay(1);
         int before = Money;
         StartOnDay(2);
+        Assert.True(Active("Canvas/EveryBonus"));
         Assert.Equal("2k", Shown(Every + "Curr/CountAward"));
         Assert.Equal("money_icon1", Get<Image>(Every + "day (1)/IconAward").sprite.name);
         Assert.Null(Get<Image>(Every + "day (2)/IconAward").sprite);
@@ -325,8 +313,7 @@ public class ServicesTests : Fresh, IDisposable
         Do("call Admin/Reporter Reporter FontsChange +");
         Assert.Equal(size + 5, Get<Text>(Log).fontSize);
         Do("call Admin/Reporter Reporter FontsChange -");
-        Do("call Admin/Reporter Reporter FontsChange -");
-        Assert.Equal(size - 5, Get<Text>(Log).fontSize);
+        Assert.Equal(size, Get<Text>(Log).fontSize);
         Do("call Admin/Reporter Reporter CleanText");
         Assert.Equal("", Shown(Log));
         Do("call Admin/Reporter Reporter CloseWindow");

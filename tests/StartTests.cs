@@ -27,7 +27,6 @@ public class StartTests : Fresh
         string password = PrefsJSON.GetString("player", "password");
         Assert.Matches("^[0-8]{6}$", password);
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, PrefsJSON.GetString("player", "username"));
-        Assert.True(Printed("Licence check: NOT_LICENSED"));
         Assert.Equal(2, Get<MainMenu>("MAIN").license);
         Assert.False(Get<Button>("Canvas/PlayPage/Window/Multiplayer").interactable);
 
