@@ -294,10 +294,7 @@ public class ChatManager : MonoBehaviour {
 	public void OpenWindow() {
 		CountMessage.text = "0";
 		RemoveAll ();
-		infoServerText.text = Lang.mess ["players"] + ": " + PhotonNetwork.room.playerCount + "/" + PhotonNetwork.room.maxPlayers
-		+ " | " + Lang.mess ["map"] + ": " + Lang.mess ["map_" + PhotonNetwork.room.customProperties["map"]]
-		+ " | " + Lang.mess["ping"] + ": " + PhotonNetwork.GetPing() +" "+Lang.mess["ms"];
-		nameServerText.text = Lang.mess ["name_server"] + ": '" + PhotonNetwork.room.name + "'";
+		ShowInfoServer ();
 		for (int i = 0; i < PhotonNetwork.playerList.Length; i++) {
 			if (GameObject.Find ("Player#" + PhotonNetwork.playerList [i].ID)) {
 				string[] _data = GameObject.Find ("Player#" + PhotonNetwork.playerList [i].ID).GetComponent<ControllerMP> ().player_data;
