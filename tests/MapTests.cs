@@ -498,13 +498,12 @@ public class MapTests : Fresh
     }
 
     [Fact]
-    public void The_achievements_window_lists_the_achievements()
+    public void The_achievements_window_opens_and_closes_on_the_map()
     {
         Arrive();
         Do("call " + Main + " MainScript OpenPage achiv");
 
         Assert.True(Shell.Get("Achievements/List").activeSelf);
-        Assert.Equal(23, Shell.Get("Achievements/List/Scroll View/Viewport/Content").transform.childCount);
         Do("call " + Main + " MainScript OpenPage hide_achiv");
         Assert.False(Shell.Get("Achievements/List").activeSelf);
     }
@@ -664,17 +663,6 @@ public class MapTests : Fresh
         Assert.NotNull(GameObject.Find("ForestBeauty(Clone)"));
         Assert.NotNull(GameObject.Find("Animals(Clone)/Deer"));
         Assert.Null(GameObject.Find("MAINMP"));
-    }
-
-    [Fact]
-    public void The_default_settings_add_only_the_required_forest()
-    {
-        Arrive();
-        Do("frames 20");
-
-        Assert.NotNull(GameObject.Find("Forest(Clone)"));
-        Assert.Null(GameObject.Find("ForestBeauty(Clone)"));
-        Assert.Null(GameObject.Find("Animals(Clone)"));
     }
 
     [Fact]

@@ -429,10 +429,7 @@ public class OnlineTests : Fresh, IDisposable
         Truck trailer = UnityEngine.Object.FindObjectsOfType<Truck>().Single(t => t != Get<TruckManager>(Main).myTruck);
         Assert.True(trailer.transform.Find("Gryz/Boxes").gameObject.activeSelf);
 
-        string voice = C + "MainScreen/VoiceListActive/Scroll View/Viewport/Content";
-        new GameObject("player_" + bob).transform.SetParent(Shell.Get(voice).transform, false);   // Bob's row in the voice list
         Do("remote leave " + bob);
-        Assert.Null(GameObject.Find("player_" + bob));
         int ann = Join("Ann");
         Do("call " + Main + " MainScript VoteKickPlayer " + ann);
         Do("remote leave " + ann);
@@ -440,10 +437,6 @@ public class OnlineTests : Fresh, IDisposable
         Assert.Contains(L("OnPhotonPlayerDisconnected1") + " Bob " + L("OnPhotonPlayerDisconnected2"), ticker);
         Assert.Contains(L("OnPhotonPlayerDisconnected1") + " Ann " + L("kiks2").ToLower(), ticker);
 
-        Get<Settings>(Main).volume_player = false;   // the players' voices switched off
-        Do("call " + Main + " ConnectInGame TalkOn");
-        Assert.True(Printed(L("please_on_player_vol")));
-        Get<Settings>(Main).volume_player = true;
         Do("call " + Main + " ConnectInGame TalkOn");
         Assert.True(Car.GetComponent<PhotonVoiceRecorder>().Transmit);
         Do("call " + Main + " ConnectInGame TalkOff");

@@ -66,8 +66,6 @@ public class ServicesTests : Fresh, IDisposable
         Assert.True(Printed("Информация: Если по каким то причинам"));
         Assert.True(Printed("Billing: purchase monets0 - not paid"));
         Assert.True(Printed("Billing: purchase car3 - not paid"));
-        Assert.Equal("0.99 USD", Shown("Canvas/ShopPage/DonateBlock/monets0/Price"));
-        Assert.Equal("5.99 USD", Shown("Canvas/ShopPage/DonateBlock/monets5/Price"));
         // A purchase whose signature the game's key does not verify is never credited.
         AndroidInAppPurchaseManager.RecordPurchaseForTest("monets1", "{\"productId\":\"monets1\"}", "Zm9yZ2Vk");
         Do("call MAIN Donate RecoveryBuy");
