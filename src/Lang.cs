@@ -255,6 +255,7 @@ public class Lang : MonoBehaviour
                     mess.Add("car", "Автомобиль");
                     mess.Add("cara", "Автомобиля");
                     mess.Add("activated", "Активировано");
+                    mess.Add("carcycle", "Автомобиль");
                     mess.Add("full_max", "Полный комплект");
                     mess.Add("transmission_max", "Максимальная трансмиссия");
                     mess.Add("power_max", "Максимальная мощность");
@@ -324,6 +325,7 @@ public class Lang : MonoBehaviour
                     mess.Add("critical_update", "Критичное обновление");
                     mess.Add("critical_update_text", "Мы настоятельно рекомендуем вам обновить вашу игру т.к. текущее обновление является крайне не стабильным");
                     mess.Add("context_update", "На ваше устройство вышла новая версия игры");
+                    mess.Add("faq", "Частые вопросы");
                     // The message starts with "\n", so the first visible line sits below the top
                     // of the text box. "\n\n" leaves a blank line before the question.
                     mess.Add("faq_text", "\n Премиум-аккаунт покупается лишь один раз!" +
@@ -365,6 +367,7 @@ public class Lang : MonoBehaviour
                     mess.Add("in_round", "За раунд");
                     mess.Add("donate_title", "Спасибо за поддержку!");
                     mess.Add("donate_text", "Вам начислено:");
+                    mess.Add("monet", "монет");
                     mess.Add("none_money", "К сожалению у вас недостаточно монет.");
                     mess.Add("yes_money", "Хотите больше монет?");
                     mess.Add("buy_success", "Товар успешно куплен!");
@@ -720,6 +723,7 @@ public class Lang : MonoBehaviour
                     mess.Add("car", "Автомобиль");
                     mess.Add("cara", "Автомобиля");
                     mess.Add("activated", "Активировано");
+                    mess.Add("carcycle", "Автомобіль");
                     mess.Add("full_max", "Полный комплект");
                     mess.Add("transmission_max", "Максимальная трансмиссия");
                     mess.Add("power_max", "Максимальная мощность");
@@ -789,6 +793,7 @@ public class Lang : MonoBehaviour
                     mess.Add("critical_update", "Критичное обновление");
                     mess.Add("critical_update_text", "Мы настоятельно рекомендуем вам обновить вашу игру т.к. текущее обновление является крайне не стабильным");
                     mess.Add("context_update", "На ваше устройство вышла новая версия игры");
+                    mess.Add("faq", "Часті запитання");
                     mess.Add("faq_text", "\n Премиум-аккаунт покупается лишь один раз!" +
                         "\n\nДля чего нужен премиум аккаунт?" +
                         "\nОтвет: " +
@@ -827,6 +832,7 @@ public class Lang : MonoBehaviour
                     mess.Add("in_round", "За раунд");
                     mess.Add("donate_title", "Спасибо за поддержку!");
                     mess.Add("donate_text", "Вам начислено:");
+                    mess.Add("monet", "монет");
                     mess.Add("none_money", "К сожалению у вас недостаточно монет.");
                     mess.Add("yes_money", "Хотите больше монет?");
                     mess.Add("buy_success", "Товар успешно куплен!");
@@ -1129,6 +1135,7 @@ public class Lang : MonoBehaviour
                     // not by meaning.
                     mess.Add("cara", "Car");
                     mess.Add("activated", "Activated");
+                    mess.Add("carcycle", "Vehicle");
                     mess.Add("full_max", "Full set");
                     mess.Add("transmission_max", "Max transmission");
                     mess.Add("power_max", "Max power");
@@ -1195,6 +1202,7 @@ public class Lang : MonoBehaviour
                     mess.Add("critical_update", "Critical update");
                     mess.Add("critical_update_text", "We strongly recommend that you update the game. The version you use now may contain critical errors.");
                     mess.Add("context_update", "A new version of the game is available for your device");
+                    mess.Add("faq", "FAQ");
                     mess.Add("faq_text", "\n Premium account is purchased only once!" +
                                 "\n\nWhy do I need a premium account?" +
                                 "\nAnswer: " +
@@ -1233,6 +1241,7 @@ public class Lang : MonoBehaviour
                     mess.Add("in_round", "Per round");
                     mess.Add("donate_title", "Thanks for the support!");
                     mess.Add("donate_text", "You have received:");
+                    mess.Add("monet", "coins");
                     mess.Add("none_money", "Unfortunately, you do not have enough coins.");
                     mess.Add("yes_money", "Would you like more coins?");
                     mess.Add("buy_success", "Purchase complete!");

@@ -73,7 +73,7 @@ public class ServicesTests : Fresh, IDisposable
         Assert.Equal(before, Money);
         Assert.False(PrefsJSON.GetBool("cars", "3", "buy"));
         Do("call MAIN Donate FAQ");
-        Assert.True(Printed(L("faq_text")));
+        Assert.True(Printed("FAQ: " + L("faq_text")));
     }
 
     // 2. Ads
