@@ -583,6 +583,9 @@ public class Lang : MonoBehaviour
                     mess.Add("car_6", "УАЗ Patriot");
                     mess.Add("car_7", "ЗИС 6");
                     mess.Add("car_8", "Дакар");
+                    mess.Add("car_9", "ЗІЛ 130");
+                    mess.Add("car_10", "КамАЗ 6520");
+                    mess.Add("car_11", "Урал");
                     mess.Add("map_0", "Начальная деревня");
                     mess.Add("map_1", "Заброшенная деревня");
                     mess.Add("gryz_0", "Перевоз бревен");
@@ -590,6 +593,10 @@ public class Lang : MonoBehaviour
                     mess.Add("gryz_2", "Перевоз бочек с топливом");
                     mess.Add("gryz_3", "Перевоз овощей");
                     mess.Add("gryz_4", "Перевоз пшеницы");
+                    mess.Add("gryz_5", "Перевезення людей");
+                    mess.Add("gryz_6", "Перевезення щебеню");
+                    mess.Add("gryz_7", "Перевезення пального");
+                    mess.Add("gryz_8", "Перевезення паль");
                     mess.Add("m", "м.");
                     mess.Add("сongratulations", "Поздравляем!");
                     mess.Add("new_up_level", "Новый уровень");
@@ -965,11 +972,30 @@ public class Lang : MonoBehaviour
                     mess.Add("change_color", "Змінити колір");
                     mess.Add("change_avatar", "Змінити аватар");
                     mess.Add("change_gosnomer", "Держ. номер змінено успішно");
+                    mess.Add("change_avatar_success", "Аватар змінено успішно");
 
                     mess.Add("timeout", "Похоже на вашем устройстве отсутствует интернет, без интернета вам будет не доступен некоторый функционал");
                     mess.Add("timeout_mp", "Похоже на вашем устройстве отсутствует интернет, без интернета вам не доступна игра по сети");
+                    mess.Add("price_create_clan2", "Списано 1 000 000 монет за створення клану");
+                    mess.Add("name_length", "Назва клану має містити від 3 до 12 символів");
+                    mess.Add("tag_length", "Тег має містити від 2 до 4 символів");
+                    mess.Add("none_logo", "Не вибрано емблему клану");
+                    mess.Add("slogan_length", "Девіз має містити від 4 до 35 символів");
+                    mess.Add("desc_length", "Опис має містити від 10 до 100 символів");
+                    mess.Add("deleted_clan", "Ваш клан успішно видалено");
+                    mess.Add("bonus_buy_ok", "Вибраний бонус успішно куплено");
+                    mess.Add("clan_scores_none", "На жаль, у вас недостатньо балів клану");
+                    mess.Add("joined_clan", "Ви вступили до клану");
+                    mess.Add("you_invite_clan", "Вас запросили до клану");
+                    mess.Add("removed_member", "Гравця виключено з клану");
+                    mess.Add("none_buy", "Не куплено");
+                    mess.Add("leaved_clan", "Ви вийшли з клану");
                     mess.Add("za_bonus", "За личный бонус");
                     mess.Add("za_clanbonus", "За клан-бонус");
+                    mess.Add("player_vote", "Пропонує вигнати");
+                    mess.Add("you_kick", "Більшість гравців проголосувала за те, щоб вигнати вас.");
+                    mess.Add("dont_kick", "Не можна так часто починати голосування за вигнання!");
+                    mess.Add("dont_kick2", "Не можна так часто виганяти цього гравця!");
                     mess.Add("kiks2", "Кикнут с комнаты");
                     break;
                 }
@@ -991,6 +1017,9 @@ public class Lang : MonoBehaviour
                     mess.Add("car_6", "UAZ Patriot");
                     mess.Add("car_7", "ZIS 6");
                     mess.Add("car_8", "Dakar");
+                    mess.Add("car_9", "ZIL 130");
+                    mess.Add("car_10", "KamAZ 6520");
+                    mess.Add("car_11", "Ural");
                     mess.Add("map_0", "First village");
                     mess.Add("map_1", "Abandoned village");
                     mess.Add("gryz_0", "Transporting logs");
@@ -998,6 +1027,10 @@ public class Lang : MonoBehaviour
                     mess.Add("gryz_2", "Transporting fuel barrels");
                     mess.Add("gryz_3", "Transporting vegetables");
                     mess.Add("gryz_4", "Transporting wheat");
+                    mess.Add("gryz_5", "Transporting people");
+                    mess.Add("gryz_6", "Transporting gravel");
+                    mess.Add("gryz_7", "Transporting fuel");
+                    mess.Add("gryz_8", "Transporting piles");
                     // The value here is the Cyrillic "м." even though this is the English block.
                     mess.Add("m", "м.");
                     mess.Add("сongratulations", "Congrats!");
@@ -1374,13 +1407,32 @@ public class Lang : MonoBehaviour
                     mess.Add("change_color", "Change color");
                     mess.Add("change_avatar", "Change image");
                     mess.Add("change_gosnomer", "State number changed successfully");
+                    mess.Add("change_avatar_success", "Image changed successfully");
 
                     // Both timeout keys show the same short text in English. In the other
                     // languages they hold separate longer messages.
                     mess.Add("timeout", "There is no internet");
                     mess.Add("timeout_mp", "There is no internet");
+                    mess.Add("price_create_clan2", "1,000,000 coins have been charged for creating the clan");
+                    mess.Add("name_length", "Clan name must be between 3 and 12 characters long");
+                    mess.Add("tag_length", "Tag must be between 2 and 4 characters long");
+                    mess.Add("none_logo", "No clan logo selected");
+                    mess.Add("slogan_length", "Motto must be between 4 and 35 characters long");
+                    mess.Add("desc_length", "Description must be between 10 and 100 characters long");
+                    mess.Add("deleted_clan", "Your clan has been deleted successfully");
+                    mess.Add("bonus_buy_ok", "The selected bonus has been bought successfully");
+                    mess.Add("clan_scores_none", "Unfortunately, you do not have enough clan points");
+                    mess.Add("joined_clan", "You have joined the clan");
+                    mess.Add("you_invite_clan", "You have been invited to the clan");
+                    mess.Add("removed_member", "Player removed from the clan");
+                    mess.Add("none_buy", "Not bought");
+                    mess.Add("leaved_clan", "You have left the clan");
                     mess.Add("za_bonus", "For the personal bonus");
                     mess.Add("za_clanbonus", "For the clan bonus");
+                    mess.Add("player_vote", "Proposes to kick");
+                    mess.Add("you_kick", "Most players voted to kick you.");
+                    mess.Add("dont_kick", "You cannot start a kick vote so often!");
+                    mess.Add("dont_kick2", "You cannot kick this player so often!");
                     mess.Add("kiks2", "Kicked from the room");
                     break;
                 }

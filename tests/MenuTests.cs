@@ -95,7 +95,7 @@ public class MenuTests : Fresh
         Do("call MAIN MainMenu OpenPage select_car");
         Transform rows = Menu.CanvasObjSelectCar.transform;
         Assert.Equal(12, rows.childCount);
-        Assert.Equal(L("car_5"), rows.GetChild(5).Find("car_name").GetComponent<Text>().text);
+        Assert.Equal("Ural", rows.GetChild(11).Find("car_name").GetComponent<Text>().text);
         Assert.Equal("car5", rows.GetChild(5).Find("car_icon").GetComponent<Image>().sprite.name);
         Assert.Equal(Enumerable.Range(0, 12).Select(i => i > 0), Enumerable.Range(0, 12).Select(i => rows.GetChild(i).Find("buy_win").gameObject.activeSelf));
 

@@ -31,8 +31,6 @@ public class OnlineTests : Fresh, IDisposable
     }
 
     static string L(string key) { return (string)Lang.mess[key] ?? throw new KeyNotFoundException(key); }
-    /// The kick and clan-invite texts are in the Russian table only (English and Ukrainian lack them).
-    static void Russian() { PlayerPrefs.SetInt("Lang", 0); }
     string Shown(string path) { return Get<Text>(path).text; }
     bool Active(string path) { return Shell.Get(path).activeInHierarchy; }
     static GameObject Car { get { return MainScript.car; } }
@@ -294,7 +292,6 @@ public class OnlineTests : Fresh, IDisposable
     [Fact]
     public void The_info_window_shows_a_player_and_offers_friend_and_clan_buttons_and_a_clan_invite_joins_its_clan()
     {
-        Russian();
         Arrive(() => { PrefsJSON.Set("clan", "id", "g1"); PrefsJSON.Set("clan", "name", "Bears"); });
         int bob = Join("Bob", "3;0;0;0;0;2;A123BC77;7;4;");
         PhotonNetwork.playerList.First(p => p.ID == bob).AddScore(1500);   // Bob's earnings, as his client counts them
@@ -337,7 +334,6 @@ public class OnlineTests : Fresh, IDisposable
     [Fact]
     public void A_kick_vote_needs_half_the_room_a_second_vote_on_the_same_player_is_refused_and_the_majority_disconnects_the_target()
     {
-        Russian();
         Arrive();
         int bob = Join("Bob"), ann = Join("Ann");
         Join("Cid");
@@ -410,7 +406,6 @@ public class OnlineTests : Fresh, IDisposable
     [Fact]
     public void A_late_joiner_gets_the_cars_state_cargo_lights_and_trailer_a_leaver_goes_and_a_lost_connection_shows_reconnect()
     {
-        Russian();
         Arrive();
         Do("trigger MissionsGroup/Start0 enter");
         Do("call " + Main + " MainScript StartMission true");

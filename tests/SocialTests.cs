@@ -14,7 +14,7 @@ public class SocialTests : Fresh
     const string Friends = "Canvas/SocialPage/RightBlock/FriendsListBlock/", Clans = "Canvas/SocialPage/RightBlock/ClansBlock/",
         Info = Clans + "MyClansBlock/InfoClan/", Search = "Canvas/FriendSearchPage/Background/";
 
-    static string L(string key) { return "" + Lang.mess[key]; }
+    static string L(string key) { return (string)Lang.mess[key] ?? throw new KeyNotFoundException(key); }
     static string Me() { return PrefsJSON.GetString("player", "profileId"); }
     static JsonNode Player(string id) { return JsonNode.Parse(BrainCloudClient.PlayerJson(id)); }
     bool Active(string path) { return Shell.Get(path).activeInHierarchy; }
@@ -260,16 +260,10 @@ public class SocialTests : Fresh
         Rows("Canvas/popUpSelectLogo/ScrollView/Viewport/Content").GetChild(logo).GetComponent<Button>().onClick.Invoke();
     }
 
-    void StartRussian()
-    {
-        PlayerPrefs.SetInt("Lang", 0);   // the clan messages are only in Russian
-        Start("MainMenu");
-    }
-
     [Fact]
     public void Creating_a_clan_takes_the_fee_and_my_clan_shows_it_with_its_owner_and_the_bonuses_to_buy()
     {
-        StartRussian();
+        Start("MainMenu");
         MoneyTransaction.AddMoney(1000000, false);
         int money = MoneyTransaction.GetMoney();
         FillClan("Trucks", "TRK", 3, "Go go go", "Best truckers of the north");
@@ -298,7 +292,7 @@ public class SocialTests : Fresh
     [Fact]
     public void A_clan_needs_name_3_to_12_tag_2_to_4_a_logo_slogan_4_to_35_description_10_to_100_and_the_fee()
     {
-        StartRussian();
+        Start("MainMenu");
         string[] cases = { "none_logo", "name_length", "tag_length", "slogan_length", "desc_length" };
         FillClan("Abc", "TRKS", -1, "Go go", "Ten chars!");
         Do("call GallaRel GallaRelMainMenu CreateClan");
@@ -340,7 +334,7 @@ public class SocialTests : Fresh
     [Fact]
     public void Clan_score_from_missions_is_sent_at_the_next_Init_and_a_bonus_is_bought_with_it_or_refused()
     {
-        StartRussian();
+        Start("MainMenu");
         CreateClan("Trucks");
         Do("call GallaRel GallaRelMainMenu Init true");   // a new sign-in (as after a cloud save) finds the clan
         Do("frames 3");
@@ -366,7 +360,7 @@ public class SocialTests : Fresh
     [Fact]
     public void A_member_sees_the_bonuses_as_none_buy_and_leaves_then_has_none_clan()
     {
-        StartRussian();
+        Start("MainMenu");
         string boss = Friend("Boss", "", 0, false), gid = null;
         As(boss, () => BrainCloudClient.Instance.GroupService.CreateGroup("Bosses", "default", true, new BrainCloud.Common.GroupACL(BrainCloud.Common.GroupACL.Access.ReadOnly, BrainCloud.Common.GroupACL.Access.ReadWrite),
             "{\"logo\":\"1\",\"tag\":\"BS\",\"slogan\":\"We lead\",\"desc\":\"The bosses\",\"clan_score\":0}", "", "", (r, o) => gid = (string)JsonNode.Parse(r)["data"]["groupId"]));
@@ -393,7 +387,7 @@ public class SocialTests : Fresh
     [Fact]
     public void The_owner_removes_a_member_and_deletes_the_clan()
     {
-        StartRussian();
+        Start("MainMenu");
         string gid = CreateClan("Trucks"), vasya = Friend("Vasya", "", 0, false);
         As(vasya, () => BrainCloudClient.Instance.GroupService.JoinGroup(gid));
         OpenMyClan();
