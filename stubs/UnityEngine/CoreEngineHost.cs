@@ -42,15 +42,20 @@ namespace UnityEngine
             PlayerPrefs.Reload();
         }
 
-        // By path, inactive objects included: a root's name, then children ("A/B/C").
+        // By path, inactive objects included: a root's name, then children ("A/B/C"); a segment "#N" is the Nth child (from 0).
         public static GameObject FindPath(string path)
         {
-            int slash = path.IndexOf('/');
-            string rootName = slash < 0 ? path : path.Substring(0, slash);
+            string[] names = path.Split('/');
             foreach (GameObject go in Engine.objects)
             {
-                if (go.destroyed || go.isPrefab || go.transform.parentValue != null || go.name != rootName) continue;
-                Transform t = slash < 0 ? go.transform : go.transform.Find(path.Substring(slash + 1));
+                if (go.destroyed || go.isPrefab || go.transform.parentValue != null || go.name != names[0]) continue;
+                Transform t = go.transform;
+                for (int i = 1; i < names.Length && t != null; i++)
+                {
+                    int n;
+                    if (!names[i].StartsWith("#") || !int.TryParse(names[i].Substring(1), out n)) t = t.Find(names[i]);
+                    else t = n >= 0 && n < t.childCount ? t.GetChild(n) : null;
+                }
                 if (t != null) return t.gameObject;
             }
             return null;
