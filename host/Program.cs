@@ -62,7 +62,15 @@ public static class Shell
                     EngineHost.SendTrigger(Get(w[1]), "OnTrigger" + char.ToUpper(w[2][0]) + w[2].Substring(1), other.GetComponentInChildren<Collider>());
                     EngineHost.Frame();
                     break;
-                case "collide": EngineHost.SendCollision(Get(w[1]), w[2]); EngineHost.Frame(); break;
+                case "collide":
+                    GameObject with = EngineHost.FindPath(w[2]);
+                    if (with != null) EngineHost.SendCollision(Get(w[1]), with);
+                    else EngineHost.SendCollision(Get(w[1]), w[2]);
+                    EngineHost.Frame();
+                    break;
+                // The plain physics never moves the car, so its body keeps this velocity until the next "speed".
+                case "speed": PlayerCar().GetComponent<Rigidbody>().velocity = PlayerCar().transform.forward * (float)Convert(w[1], typeof(float)); EngineHost.Frame(); break;
+                case "get": EngineHost.Log(w[2] + "." + w[3] + " = " + Read(ComponentOf(Get(w[1]), w[2]), w[3])); break;
                 case "touch": EngineHost.Touch(Get(w[1])); EngineHost.Frames(2); break;
                 case "dialog": MobileNativeDialog.AnswerOpen(w[1] == "yes"); EngineHost.Frame(); break;
                 case "saves": GooglePlaySavedGamesManager.AnswerPicker(w[1] == "new" ? null : w[2]); EngineHost.Frames(2); break;
@@ -103,13 +111,30 @@ public static class Shell
         return (GameObject)value;
     }
 
+    static Component ComponentOf(GameObject go, string component)
+    {
+        return go.GetComponents<Component>().First(x => x.GetType().Name == component || x.GetType().FullName == component);
+    }
+
     public static object Call(GameObject go, string component, string method, string[] args)
     {
-        Component c = go.GetComponents<Component>().First(x => x.GetType().Name == component || x.GetType().FullName == component);
+        Component c = ComponentOf(go, component);
         MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
             .First(x => x.Name == method && x.GetParameters().Length == args.Length);
         object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
         return m.Invoke(m.IsStatic ? null : c, values);
+    }
+
+    // A field's or property's value, public or not; "a.b" reads b of a's value.
+    static object Read(object o, string member)
+    {
+        const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        foreach (string name in member.Split('.'))
+        {
+            FieldInfo f = o.GetType().GetField(name, all);
+            o = f != null ? f.GetValue(o) : o.GetType().GetProperty(name, all).GetValue(o);
+        }
+        return o;
     }
 
     static object Convert(string s, Type t)

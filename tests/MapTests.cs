@@ -44,8 +44,7 @@ public class MapTests : Fresh
 
     void Speed(float speed)
     {
-        Car.GetComponent<Rigidbody>().velocity = Car.transform.forward * speed;
-        Do("frames 1");
+        Do("speed " + speed);
     }
 
     /// Runs frames until the toast shows the text (each toast stays a few seconds, in order).
@@ -670,8 +669,7 @@ public class MapTests : Fresh
     {
         Arrive();
         Car.transform.position = Shell.Get("House").transform.position;
-        // The physics reports the car hitting the house.
-        Shell.Get("House").SendMessage("OnCollisionEnter", new Collision { gameObject = Car, transform = Car.transform });
+        Do("collide House " + Car.name);   // the physics reports the car hitting the house
 
         Assert.Contains(Enumerable.Range(1, 5), i => GameObject.Find("StartPointCar" + i).transform.position == Car.transform.position);
     }

@@ -71,9 +71,15 @@ namespace UnityEngine
         public static void SendCollision(GameObject target, string tag)
         {
             GameObject from = new GameObject("Collision(" + tag + ")") { tag = tag };
-            Collider col = from.AddComponent<BoxCollider>();
-            SendToScripts(target, "OnCollisionEnter", new Collision { gameObject = from, collider = col, transform = from.transform });
+            from.AddComponent<BoxCollider>();
+            SendCollision(target, from);
             Engine.DestroyNow(from);
+        }
+
+        // OnCollisionEnter on target's scripts, from the object `from` (its collider, if any, the one in the collision).
+        public static void SendCollision(GameObject target, GameObject from)
+        {
+            SendToScripts(target, "OnCollisionEnter", new Collision { gameObject = from, collider = from.GetComponentInChildren<Collider>(), transform = from.transform });
         }
 
         static void SendToScripts(GameObject target, string message, object arg)
