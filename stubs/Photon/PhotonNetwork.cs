@@ -1,7 +1,7 @@
 // Stand-in for the Photon PUN client (in process, one client): the connection advances one state
 // per frame to the lobby, rooms live in this process (made by this client or by the AddRoom hook),
-// callbacks go by name to every MonoBehaviour, RPCs run the [PunRPC] methods here, and other
-// players exist only through the hooks RemoteJoin / RemoteLeave / RemoteRpc.
+// callbacks go by name to every MonoBehaviour, RPCs run the [PunRPC] methods here (each one sent is
+// printed), and other players exist only through the hooks RemoteJoin / RemoteLeave / RemoteRpc.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -314,6 +314,7 @@ public static class PhotonNetwork
         if (view.viewID == 0) view.viewID = ++sceneViewIds;
         SentRpc rpc = new SentRpc { viewID = view.viewID, method = method, target = target, args = args, senderId = local.ID };
         sent.Add(rpc);
+        EngineHost.Log("RPC sent: " + method + " to " + target + " (" + string.Join(", ", args) + ")");
         if (target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered) buffered.Add(rpc);
         // Others: nobody else runs in this process.
         if (target == PhotonTargets.All || target == PhotonTargets.AllBuffered || (target == PhotonTargets.MasterClient && IsMaster))
