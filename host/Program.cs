@@ -81,8 +81,15 @@ public static class Shell
                         string userId = BrainCloud.BrainCloudClient.AddPlayer(Guid.NewGuid().ToString(), "", w[2]);
                         int id = PhotonNetwork.RemoteJoin(w[2], new ExitGames.Client.Photon.Hashtable { { "UserId", userId } });
                         EngineHost.Log("remote " + id + " joined (UserId " + userId + ")");
+                        if (id > 0) InRoom(userId, PhotonNetwork.room.name);
                     }
-                    else if (w[1] == "leave") PhotonNetwork.RemoteLeave(int.Parse(w[2]));
+                    else if (w[1] == "leave")
+                    {
+                        int gone = int.Parse(w[2]);
+                        PhotonPlayer p = PhotonNetwork.playerList.FirstOrDefault(x => x.ID == gone);
+                        PhotonNetwork.RemoteLeave(gone);
+                        if (p != null && p.customProperties["UserId"] != null) InRoom((string)p.customProperties["UserId"], "");
+                    }
                     else PhotonNetwork.RemoteRpc(int.Parse(w[2]), w[3], w.Skip(4).ToArray<object>());
                     EngineHost.Frames(2);
                     break;
@@ -102,6 +109,13 @@ public static class Shell
         GameObject go = EngineHost.FindPath(path);
         if (go == null) throw new ArgumentException("no object " + path);
         return go;
+    }
+
+    // While in a room, a player is online and its summary data names the room, as its own game sets them ("" once out).
+    static void InRoom(string userId, string room)
+    {
+        BrainCloud.BrainCloudClient.ActAs(userId, () => BrainCloud.BrainCloudClient.Instance.PlayerStateService.UpdateSummaryFriendData("{ \"room_name\" : \"" + room + "\", \"avatar\" : \"0\" }"));
+        BrainCloud.BrainCloudClient.SetOnline(userId, room != "");
     }
 
     static GameObject PlayerCar()
