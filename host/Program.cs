@@ -18,7 +18,7 @@ public static class Program
     }
 }
 
-/// The host's commands (DESIGN.md), shared by Program and the tests.
+/// The host's commands (listed in README.md), shared by Program and the tests.
 public static class Shell
 {
     public static void Register()
@@ -51,7 +51,8 @@ public static class Shell
                 case "call": Call(Get(w[1]), w[2], w[3], w.Skip(4).ToArray()); EngineHost.Frame(); break;
                 case "click":
                     Button b = Get(w[1]).GetComponent<Button>();
-                    if (!b.interactable) EngineHost.Log("not interactable: " + w[1]);
+                    if (b == null) EngineHost.Log("no Button: " + w[1]);
+                    else if (!b.interactable) EngineHost.Log("not interactable: " + w[1]);
                     else b.onClick.Invoke();
                     EngineHost.Frame();
                     break;
