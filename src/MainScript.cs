@@ -176,7 +176,6 @@ public class MainScript : MonoBehaviour
                 {
                     GameObject.Find("Canvas").transform.Find("MainScreen/ButtonsControl").transform.Find("SWheelUI").gameObject.SetActive(false);
                     Pages[0].SetActive(true);
-                    Time.timeScale = 0F;
                     
                     show_money_pause = true;
                     GameObject.Find("Canvas").transform.Find("PauseWindow/MoneyBlock").gameObject.SetActive(true);

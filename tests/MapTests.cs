@@ -430,7 +430,6 @@ public class MapTests : Fresh
         Do("call " + Main + " MainScript OpenPage pause");
 
         Assert.True(Shell.Get("Level/Canvas/PauseWindow").activeSelf);
-        Assert.Equal(0f, Time.timeScale);
         Assert.False(Shell.Get(Screen + "ButtonsControl/SWheelUI").activeSelf);
         Assert.Equal(L("all2") + ": 0 " + L("coin"), Shown("Level/Canvas/PauseWindow/MoneyBlock/MoneyAll"));
         Assert.Equal(L("in_round") + ": 0 " + L("coin"), Shown("Level/Canvas/PauseWindow/MoneyBlock/MoneyRound"));
@@ -449,16 +448,20 @@ public class MapTests : Fresh
     {
         Arrive();
         Car.transform.position = new Vector3(0, 0, 0);
+        Do("call " + Main + " MainScript OpenPage pause");
         Do("call " + Main + " MainScript OpenPage restart");
         Assert.Contains(Enumerable.Range(0, 6), i => GameObject.Find("StartPointCar" + i).transform.position == Car.transform.position);
+        Assert.False(Shell.Get("Level/Canvas/PauseWindow").activeSelf);
         Assert.False(EngineHost.QuitRequested);
 
         Do("call " + Main + " MainScript OpenPage exitgame");
         Assert.True(EngineHost.QuitRequested);
 
+        Do("call " + Main + " MainScript OpenPage pause");
         Do("call " + Main + " MainScript OpenPage mainmenu");
-        Assert.Equal("MainMenu", PlayerPrefs.GetString("loadlevel"));
         Assert.Equal("LoadLevel", Application.loadedLevelName);
+        Do("frames 200");
+        Assert.Equal("MainMenu", Application.loadedLevelName);
     }
 
     [Fact]
