@@ -3,8 +3,7 @@ using UnityEngine;
 public class Mission : MonoBehaviour
 {
     /// <summary>
-    /// Static so MainScript can read it; it stays set across scene loads unless a mission finishes
-    /// or stops.
+    /// Static so MainScript can read it; MainScript.Awake clears it on each map load.
     /// </summary>
     public static bool mission_enable = false;
 

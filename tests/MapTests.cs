@@ -11,12 +11,6 @@ public class MapTests : Fresh
 {
     const string Main = "Level/MAIN", Screen = "Level/Canvas/MainScreen/";
 
-    public MapTests()
-    {
-        // A mission flag is static, as in Unity across scenes; a new run of the game has none.
-        Mission.mission_enable = false;
-    }
-
     /// Menu first, then the garage's and the bonus list's choices, then map 0 with car 0.
     void Arrive(Action garage = null, int bonus = -1)
     {
@@ -444,7 +438,7 @@ public class MapTests : Fresh
     }
 
     [Fact]
-    public void Restart_respawns_on_a_start_point_exitgame_quits_and_mainmenu_goes_back_through_the_loading_scene()
+    public void Restart_respawns_on_a_start_point_exitgame_quits_and_mainmenu_leaves_a_mission_behind_through_the_loading_scene()
     {
         Arrive();
         Car.transform.position = new Vector3(0, 0, 0);
@@ -457,11 +451,21 @@ public class MapTests : Fresh
         Do("call " + Main + " MainScript OpenPage exitgame");
         Assert.True(EngineHost.QuitRequested);
 
+        Do("trigger MissionsGroup/Start2 enter");
+        Do("call " + Main + " MainScript StartMission false");
         Do("call " + Main + " MainScript OpenPage pause");
         Do("call " + Main + " MainScript OpenPage mainmenu");
         Assert.Equal("LoadLevel", Application.loadedLevelName);
         Do("frames 200");
         Assert.Equal("MainMenu", Application.loadedLevelName);
+
+        Do("call MAIN MainMenu OpenPage select_car");
+        Do("call Canvas/SelectCar/window/ScrollView/Viewport/Content/0 ClickButton SelectCar");
+        Do("call MAIN MainMenu StartGame");
+        Do("frames 200");
+        Assert.Equal("0", Application.loadedLevelName);
+        Assert.False(Mission.mission_enable);
+        Assert.Contains(Enumerable.Range(0, 6), i => GameObject.Find("StartPointCar" + i).transform.position == Car.transform.position);
     }
 
     [Fact]
