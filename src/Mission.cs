@@ -285,10 +285,9 @@ public class Mission : MonoBehaviour
 
     public void StopMission()
     {
-        // Clears the mission flag and restores markers only; cargo, mass, trailer and timer are
-        // left as they are.
-        mission_enable = false;
-        DeactiveOtherMission(false);
+        // Takes down the cargo, its mass, the trailer, the timer and the markers as a finish does,
+        // without pay.
+        FinishMission();
         new MobileNativeMessage(Lang.mess["attention"] + "", Lang.mess["you_cancel_mission"] + "");
     }
 

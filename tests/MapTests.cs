@@ -379,14 +379,20 @@ public class MapTests : Fresh
     }
 
     [Fact]
-    public void Stopping_a_mission_cancels_it_and_shows_the_starts_again()
+    public void Stopping_a_mission_takes_down_the_cargo_and_the_trailer_pays_nothing_and_shows_the_starts_again()
     {
         Arrive();
+        float mass = Car.GetComponent<Rigidbody>().mass;
         Do("trigger MissionsGroup/Start0 enter");
-        Do("call " + Main + " MainScript StartMission false");
+        Do("call " + Main + " MainScript StartMission true");
         Do("call MissionsGroup Mission StopMission");
 
         Assert.False(Mission.mission_enable);
+        Assert.False(Car.transform.Find("Body/Gryz/Boxes").gameObject.activeSelf);
+        Assert.Equal(mass, Car.GetComponent<Rigidbody>().mass);
+        Do("frames 1");
+        Assert.Null(GameObject.Find("TrailerSmall(Clone)"));
+        Assert.Equal(0, OnMain<MainScript>().money_round);
         Assert.True(Shell.Get("MissionsGroup/Start2").activeSelf);
         Assert.True(Printed(L("you_cancel_mission")));
     }
