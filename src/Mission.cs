@@ -159,6 +159,7 @@ public class Mission : MonoBehaviour
             {
                 mission_enable = true;
                 save_mission_id = time_m_id;
+                GameObject.Find("MAIN").GetComponent<Rope>().isUseRopeForAchiev = false;
 
                 // РАССЧИТЫВАЕМ время для миссии
                 timerAll = Missions[save_mission_id].StartMission.GetComponent<StartMissionObj>().timer;

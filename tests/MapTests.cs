@@ -421,6 +421,24 @@ public class MapTests : Fresh
         Assert.True(Toasted(L("rope_clamp_not_withstand")));
     }
 
+    [Fact]
+    public void A_delivery_with_the_winch_withholds_achievement_22_and_the_next_one_without_it_pays_it()
+    {
+        Arrive(() => PrefsJSON.Set("cars", "0", "rope", "4"));
+        Do("trigger MissionsGroup/Start0 enter");
+        Do("call " + Main + " MainScript StartMission false");
+        Do("call " + Main + " Rope Activate");
+        Do("touch Stump");
+        Do("call " + Main + " Rope Activate");
+        Do("trigger MissionsGroup/Finish0_0 enter");
+        Assert.Equal("0", Achiev(22));
+
+        Do("trigger MissionsGroup/Start0 enter");
+        Do("call " + Main + " MainScript StartMission false");
+        Do("trigger MissionsGroup/Finish0_0 enter");
+        Assert.Equal("1", Achiev(22));
+    }
+
     // 7. Pause and menu
 
     [Fact]
