@@ -55,9 +55,9 @@ public class ChangeTuning : MonoBehaviour {
 	public void ChangePower(float value){
 		float res = value * 4f;
 		if (PlayerPrefs.GetInt ("BonusID") == 1) {
-			// Bonus 1 adds 5 percent of the step, rounded to a whole number; e.g. value 5 gives
-			// 20, plus 1, for 21 percent.
-			res += Mathf.RoundToInt (res / 100 * 5f);
+			// Bonus 1 adds 5 points to the percentage; e.g. value 5 gives 20, plus 5, for 25
+			// percent.
+			res += 5f;
 		}
 		gameObject.GetComponent<CarController> ().maxMotorTorque += (gameObject.GetComponent<CarController> ().maxMotorTorque / 100) * res;
 	}

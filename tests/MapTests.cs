@@ -103,6 +103,14 @@ public class MapTests : Fresh
     }
 
     [Fact]
+    public void Bonus_1_adds_5_percent_engine_power()
+    {
+        Arrive(bonus: 1);
+
+        Assert.Equal(1000 * 1.05f, Controller.maxMotorTorque, 3);
+    }
+
+    [Fact]
     public void Bonus_2_and_clan_skill_2_each_enlarge_the_tank_by_15_percent()
     {
         Arrive(() => PrefsJSON.Set("clan", "skill2", "1"), bonus: 2);
