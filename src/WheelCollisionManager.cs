@@ -55,8 +55,6 @@ public class WheelCollisionManager : MonoBehaviour {
 	}
 	void Awake(){
 		skidmarks = GameObject.Find ("Skidmarks").GetComponent<Skidmarks> ();
-		// Runs before Start sets wheelCount, so Skidmarks receives 0 here.
-		skidmarks.wheelCount = wheelCount;
 	}
 	void Start(){				
 		car = MainScript.car;
@@ -64,6 +62,8 @@ public class WheelCollisionManager : MonoBehaviour {
 		rbAngularDragDefault = car.GetComponent<Rigidbody> ().angularDrag;
 		ropeLiftSpeedDefault = GetComponent<Rope> ().liftSpeed;
 		wheelCount = car.GetComponent<CarController> ().wheels.Count;
+		// Skidmarks gets the count once it is known: 4 wheels fade 40 slots.
+		skidmarks.wheelCount = wheelCount;
 		skidmarkTime = new float[wheelCount];
 
 		isUsePassablenessBonus = PlayerPrefs.HasKey ("BonusID") && PlayerPrefs.GetInt ("BonusID") == 3;

@@ -666,6 +666,19 @@ public class MapTests : Fresh
     }
 
     [Fact]
+    public void Skid_marks_next_to_be_overwritten_fade_ten_per_wheel()
+    {
+        Arrive();
+        Skidmarks marks = Get<Skidmarks>("Skidmarks");
+        for (int i = 0, last = -1; i < 1100; i++) last = marks.AddSkidMark(Vector3.forward * i, Vector3.up, 1, last);
+        Do("frames 1");
+
+        Color[] colors = Get<MeshFilter>("Skidmarks").mesh.colors;
+        // 4 wheels × 10 slots from the write position fade, less the first two, whose trail the ring cut.
+        Assert.Equal(4 * 10 - 2, Enumerable.Range(0, colors.Length / 4).Count(q => colors[q * 4].a < 0.5f));
+    }
+
+    [Fact]
     public void A_surface_changes_the_wheel_friction_and_the_drag_until_the_wheel_leaves_it()
     {
         Arrive();
