@@ -69,7 +69,7 @@ public class MainScript : MonoBehaviour
             car = Instantiate(CarsPrefabs[PlayerPrefs.GetInt("CarID")]) as GameObject;
         }
 
-        Mission.mission_enable = false;
+        Mission.mission_enable = is_pricep_curr = false;
         // Random.Range with int bounds excludes the max, so pos is 0 to 5 and the scene needs
         // StartPointCar0 through StartPointCar5.
         RespawnPlayer(Random.Range(0, 6));

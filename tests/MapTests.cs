@@ -484,7 +484,7 @@ public class MapTests : Fresh
         Assert.True(EngineHost.QuitRequested);
 
         Do("trigger MissionsGroup/Start2 enter");
-        Do("call " + Main + " MainScript StartMission false");
+        Do("call " + Main + " MainScript StartMission true");
         Do("call " + Main + " MainScript OpenPage pause");
         Do("call " + Main + " MainScript OpenPage mainmenu");
         Assert.Equal("LoadLevel", Application.loadedLevelName);
@@ -496,7 +496,7 @@ public class MapTests : Fresh
         Do("call MAIN MainMenu StartGame");
         Do("frames 200");
         Assert.Equal("0", Application.loadedLevelName);
-        Assert.False(Mission.mission_enable);
+        Assert.False(Mission.mission_enable || MainScript.is_pricep_curr);
         Assert.Contains(Enumerable.Range(0, 6), i => GameObject.Find("StartPointCar" + i).transform.position == Car.transform.position);
     }
 

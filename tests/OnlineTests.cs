@@ -20,8 +20,8 @@ public class OnlineTests : Fresh, IDisposable
 
     public OnlineTests()
     {
-        // Static flags, as in Unity across scenes; a new run of the game has none.
-        Mission.mission_enable = MainScript.is_pricep_curr = MainScript.none_show_invite_clan = false;
+        // A static flag, as in Unity across scenes; a new run of the game has none.
+        MainScript.none_show_invite_clan = false;
     }
 
     void IDisposable.Dispose()
