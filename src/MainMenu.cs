@@ -21,7 +21,7 @@ public class MainMenu : MonoBehaviour
     
     /// <summary>
     /// Runs before Start on every menu load. Only the block guarded by "first_start" runs once. The
-    /// prices and the clan fields below are written again on each load.
+    /// prices are written again on each load, the clan fields only while not signed in.
     /// </summary>
     void Awake () 
     {	
@@ -123,7 +123,9 @@ public class MainMenu : MonoBehaviour
         data_folder["cars"]["11"]["price"] = "1900000";
         LocalJSON.EncodeText(data_folder);
         UpBar("refresh");
-        // Clan skills 0 to 8 and the clan identity are reset to empty on every menu load.
+        // While not signed in (at a start), clan skills 0 to 8 and the clan identity are reset to
+        // empty until the sign-in reads them back; back from a map, the ones read then are kept.
+        if (BrainCloudWrapper.GetBC().IsAuthenticated()) return;
         for (int i = 0; i < 9; i++)
         {
             PrefsJSON.Set("clan", "skill" + i, "0");

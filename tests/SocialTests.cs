@@ -332,25 +332,30 @@ public class SocialTests : Fresh
     }
 
     [Fact]
-    public void Clan_score_from_missions_is_sent_at_the_next_Init_and_a_bonus_is_bought_with_it_or_refused()
+    public void The_clan_and_its_bonuses_stay_after_a_map_whose_clan_score_reaches_the_clan_and_buys_a_bonus_or_is_refused()
     {
         Start("MainMenu");
-        CreateClan("Trucks");
-        Do("call GallaRel GallaRelMainMenu Init true");   // a new sign-in (as after a cloud save) finds the clan
+        string gid = CreateClan("Trucks");
+        Assert.Equal(new[] { gid, "TRK", "1" }, new[] { "id", "tag", "owner" }.Select(k => PrefsJSON.GetString("clan", k)));
+        As(Me(), () => BrainCloudClient.Instance.GroupService.IncrementGroupData(gid, "{\"skill5\":1}"));
+        Do("call GallaRel GallaRelMainMenu Init true");   // a new sign-in (as after a cloud save) reads the bonuses back
         Do("frames 3");
-        PrefsJSON.Set("clan", "add_score", "150");   // as missions add it
-        Do("call MAIN MainMenu OpenFriendList");
-        Do("frames 2");
-        Assert.Equal(0, PrefsJSON.GetInt("clan", "add_score"));
+        PrefsJSON.Set("clan", "add_score", "150");   // as earlier missions added it; the one on the map adds 1
+        foreach (string c in new[] { "call MAIN MainMenu OpenPage select_level", "call MAIN MainMenu OpenPage select_car",
+            "call Canvas/SelectCar/window/ScrollView/Viewport/Content/0 ClickButton SelectCar", "call MAIN MainMenu StartGame", "frames 200",
+            "trigger MissionsGroup/Start0 enter", "call Level/MAIN MainScript StartMission false", "trigger MissionsGroup/Finish0_0 enter",
+            "call Level/MAIN MainScript OpenPage mainmenu", "frames 200" }) Do(c);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.Equal(new[] { gid, "1", "1", "0" }, new[] { "id", "owner", "skill5", "add_score" }.Select(k => PrefsJSON.GetString("clan", k)));
 
         OpenMyClan();
-        Assert.Equal("150", Text(Info + "Score"));
+        Assert.Equal("151", Text(Info + "Score"));
         Do("call GallaRel GallaRelMainMenu BuySkills 1");   // 1000
         Assert.True(Printed(L("information") + ": " + L("clan_scores_none")));
         Do("call GallaRel GallaRelMainMenu BuySkills 0");   // 100
         Do("frames 6");
         Assert.True(Printed(L("information") + ": " + L("bonus_buy_ok")));
-        Assert.Equal("50", Text(Info + "Score"));
+        Assert.Equal("51", Text(Info + "Score"));
         Assert.False(Get<Button>(Clans + "BonusClan/Content/0").interactable);
         Assert.Equal(L("activated"), Text(Clans + "BonusClan/Content/0/Active"));
         Assert.True(Get<Button>(Clans + "BonusClan/Content/1").interactable);

@@ -32,8 +32,10 @@ public class StartTests : Fresh
 
         Do("call MAIN MainMenu OpenURL vk_subscript");
         PrefsJSON.Set("clan", "tag", "TAG");
-        // A new run of the program: the engine and the game's static state start again from the file.
+        // A new run of the program: the engine, the in-process server stand-in and the game's static
+        // state start again from the file.
         EngineHost.Reset();
+        BrainCloud.BrainCloudClient.Reset();
         PrefsJSON.RefreshJSON();
         MoneyTransaction.Refresh();
         Start("MainMenu");

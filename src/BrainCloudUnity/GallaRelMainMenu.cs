@@ -293,7 +293,7 @@ namespace BrainCloudUnity
         private void SuccessMyGroupsSkills(string responseData, object cbObject)
         {
             var data = SimpleJSON.JSONNode.Parse(responseData);
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 6; i++)
             {
                 if (data["data"]["data"]["skill"+i].AsInt == 1)
                 {
@@ -995,8 +995,10 @@ namespace BrainCloudUnity
             {
                 GameObject.Find("MAIN").GetComponent<MainMenu>().OpenPage("my_clan");
             }
+            PrefsJSON.Set("clan","id",data["data"]["groupId"].AsString);
             PrefsJSON.Set("clan","owner","1");
             PrefsJSON.Set("clan","name",data["data"]["name"].AsString);
+            PrefsJSON.Set("clan","tag",data["data"]["data"]["tag"].AsString);
 
         }
         private void ErrorCreateClan(int status, int reasonCode, string jsonError, object cbObject)
