@@ -230,7 +230,10 @@ public class SocialTests : Fresh
     [Fact]
     public void Top_players_show_avatar_nick_missions_and_score_from_high_to_low()
     {
-        Start("MainMenu");   // the sign-in posts 50000 for this player
+        Start("MainMenu");
+        PrefsJSON.Set("player", "all_money", "7000");
+        PrefsJSON.Set("other", "complete_missions", "3");
+        Do("call GallaRel GallaRelMainMenu Init true");   // the sign-in posts the player's earnings and missions
         string best = Friend("Best", "", 5, false), low = Friend("Low", "", 202, false);
         As(best, () => BrainCloudClient.Instance.LeaderboardService.PostScoreToLeaderboard("all_top", 90000, "{ \"missions\" : \"9\" }"));
         As(low, () => BrainCloudClient.Instance.LeaderboardService.PostScoreToLeaderboard("all_top", 1000, "{ \"missions\" : \"1\" }"));
@@ -242,7 +245,7 @@ public class SocialTests : Fresh
         Func<int, string> row = i => string.Join("|", new[] { "Nickname", "Missions", "Earned" }.Select(n => rows.GetChild(i).Find(n).GetComponent<Text>().text))
             + "|" + rows.GetChild(i).Find("Avatar").GetComponent<Image>().sprite.name;
         string nick = PrefsJSON.GetString("player", "local_name");
-        Assert.Equal(new[] { "Best|9|90000|avatar5", nick + "|2|50000|avatar0", "Low|1|1000|avatar_real2" }, Enumerable.Range(0, rows.childCount).Select(row));
+        Assert.Equal(new[] { "Best|9|90000|avatar5", nick + "|3|7000|avatar0", "Low|1|1000|avatar_real2" }, Enumerable.Range(0, rows.childCount).Select(row));
     }
 
     // ---- 6. clans ----

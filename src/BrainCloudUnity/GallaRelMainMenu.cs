@@ -168,8 +168,8 @@ namespace BrainCloudUnity
         public void OnSuccess_Authenticate(string responseData, object cbObject)
         {
                 string leaderboardId = "all_top";
-                int score = 50000;
-                string jsonScoreData = "{ \"missions\" : \"2\" }";
+                int score = PrefsJSON.GetInt("player","all_money");
+                string jsonScoreData = "{ \"missions\" : \"" + PrefsJSON.GetInt("other","complete_missions") + "\" }";
                 BrainCloudClient.Instance.LeaderboardService.PostScoreToLeaderboard(leaderboardId, score, jsonScoreData);
 
 
