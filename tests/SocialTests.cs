@@ -405,7 +405,7 @@ public class SocialTests : Fresh
         Assert.Equal(vasya, members.GetChild(1).Find("DeleteBtn").GetComponent<Values>().str);
         Assert.True(members.GetChild(1).Find("DeleteBtn").gameObject.activeSelf);
 
-        Do("call GallaRel GallaRelMainMenu DeleteMember " + vasya);
+        members.GetChild(1).Find("DeleteBtn").GetComponent<Button>().onClick.Invoke();
         Do("frames 3");
         Assert.True(Printed(L("information") + ": " + L("removed_member")));
         Assert.Equal(1, members.childCount);

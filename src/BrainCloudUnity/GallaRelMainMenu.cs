@@ -880,6 +880,10 @@ namespace BrainCloudUnity
                 else
                 {
                     GO.transform.Find("DeleteBtn").GetComponent<Values>().str = keys[i];
+                    GO.transform.Find("DeleteBtn").GetComponent<Button>().onClick.AddListener(
+                    () => {
+                        DeleteMember(GO.transform.Find("DeleteBtn").GetComponent<Values>().str);
+                    });
                 }
 
                 if ((PrefsJSON.GetInt("clan","owner") == 0))
