@@ -162,7 +162,11 @@ public class SocialTests : Fresh
         Assert.True(Active(rows + petya + "/Status/On/ButtonConnect"));
         Assert.False(Shell.Get(rows + olga + "/Status/On").activeSelf);
         Assert.True(Get<Image>(rows + olga + "/Status").enabled);
-        Assert.EndsWith(" || " + L("in_online") + ": 1", Text(Friends + "InfoText"));
+        Assert.Equal(" || " + L("in_online") + ": 1", Text(Friends + "InfoText"));
+        BrainCloudClient.SetOnline(olga, true);
+        Do("call GallaRel GallaRelMainMenu LoadListFriends");
+        Do("frames 2");
+        Assert.Equal(" || " + L("in_online") + ": 2", Text(Friends + "InfoText"));   // one count, the current one
 
         Do("click " + rows + petya + "/Status/On/ButtonConnect");
         Assert.True(Active("Canvas/AcceptConnectToPlayer"));

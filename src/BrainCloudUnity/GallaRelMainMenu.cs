@@ -483,7 +483,7 @@ namespace BrainCloudUnity
                 }
 
                     Text newText = GameObject.Find("Canvas").transform.Find("SocialPage").Find("RightBlock").Find("FriendsListBlock").Find("InfoText").GetComponent<Text>();
-                    string curr_text =  newText.text;
+                    string curr_text =  newText.text.Split(new string[] { " || " }, System.StringSplitOptions.None)[0];
                     newText.text = ""+curr_text+" || "+Lang.mess["in_online"]+": "+count;
             }
             else
