@@ -242,13 +242,13 @@ public class ProfilePage : MonoBehaviour
         string num1_1 = string.Empty;
         string num1_2 = string.Empty;
         string num1_3 = string.Empty;
-        // For the sum check, any field that is not exactly one character counts as 0.
-        if (mass3[0].Length != 1){num1_1 = "0";}else{num1_1 = mass3[0];}
-        if (mass3[1].Length != 1){num1_2 = "0";}else{num1_2 = mass3[1];}
-        if (mass3[2].Length != 1){num1_3 = "0";}else{num1_3 = mass3[2];}
-        int num_all = int.Parse(num1_1) + int.Parse(num1_2) + int.Parse(num1_3);
-        // A region whose digits sum to 0 or 1 becomes "01". So "0","0","" and "1","0","0" both
-        // give "01".
+        // For the number check, any field that is not exactly one character counts as empty.
+        if (mass3[0].Length != 1){num1_1 = "";}else{num1_1 = mass3[0];}
+        if (mass3[1].Length != 1){num1_2 = "";}else{num1_2 = mass3[1];}
+        if (mass3[2].Length != 1){num1_3 = "";}else{num1_3 = mass3[2];}
+        int num_all = int.Parse("0" + num1_1 + num1_2 + num1_3);
+        // A region whose number is 0 or 1, or an empty one, becomes "01". So "0","0","" and
+        // "0","1","" give "01", while "1","0","" stays "10".
         if (num_all <= 1)
         {
             mass3[0] = "0";

@@ -171,7 +171,10 @@ public class MenuTests : Fresh
         for (int i = 0; i < 9; i++) Do("type " + Profile + "GosNomer/i" + i + " " + fields[i]);
         Do("call MAIN ProfilePage ShowPreviewGosNomer");
         Assert.Equal("x100ya", Shown(Profile + "GosNomer/gray/black/num1"));
-        Assert.Equal("01", Shown(Profile + "GosNomer/gray/black/num2"));   // region digits summing to 1
+        Assert.Equal("10", Shown(Profile + "GosNomer/gray/black/num2"));
+        Do("type " + Profile + "GosNomer/i7");
+        Do("call MAIN ProfilePage ShowPreviewGosNomer");
+        Assert.Equal("01", Shown(Profile + "GosNomer/gray/black/num2"));   // region 1
         Do("type " + Profile + "GosNomer/i6 7");
         Do("type " + Profile + "GosNomer/i7 7");
         Do("call MAIN ProfilePage ShowPreviewGosNomer");
