@@ -76,8 +76,7 @@ public class Reporter : MonoBehaviour {
 			}
 
 			Reporter ff = this;
-			// logEnd only grows. CleanText clears the visible text but not logEnd, so the next
-			// message shows the whole log again.
+			// logEnd grows with each message until CleanText empties it with the visible text.
 			ff.logEnd += "\n<b>Тип:</b> " + ColorTogleBtn + "\n<color=#" + colorEnd + "><b>Заголовок: " + logString + "</b></color>" + DescriptionDebug;
 
 			// one_send is never reset, so only the first Error or Exception per instance reaches
@@ -196,6 +195,7 @@ public class Reporter : MonoBehaviour {
     public void CleanText()
     {
         transform.Find("CanvasReport/Window/ScrollView/Viewport/Content/Text").GetComponent<Text>().text = "";
+        logEnd = "";
     }
 
     //GoogleAnalytics

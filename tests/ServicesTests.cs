@@ -314,6 +314,8 @@ public class ServicesTests : Fresh, IDisposable
         Assert.Equal(size, Get<Text>(Log).fontSize);
         Do("call Admin/Reporter Reporter CleanText");
         Assert.Equal("", Shown(Log));
+        Debug.Log("after clean");
+        Assert.StartsWith("\n<b>Тип:</b> Log\n<color=#ffffffff><b>Заголовок: after clean</b>", Shown(Log));
         Do("call Admin/Reporter Reporter CloseWindow");
         Assert.False(Active("Admin/Reporter/CanvasReport/Window"));
         Assert.True(Active("Admin/Reporter/CanvasReport/ButtonOpen"));
