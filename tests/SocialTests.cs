@@ -375,8 +375,11 @@ public class SocialTests : Fresh
         Start("MainMenu");
         string boss = Friend("Boss", "", 0, false), gid = null;
         As(boss, () => BrainCloudClient.Instance.GroupService.CreateGroup("Bosses", "default", true, new BrainCloud.Common.GroupACL(BrainCloud.Common.GroupACL.Access.ReadOnly, BrainCloud.Common.GroupACL.Access.ReadWrite),
-            "{\"logo\":\"1\",\"tag\":\"BS\",\"slogan\":\"We lead\",\"desc\":\"The bosses\",\"clan_score\":0}", "", "", (r, o) => gid = (string)JsonNode.Parse(r)["data"]["groupId"]));
+            "{\"logo\":\"1\",\"tag\":\"BS\",\"slogan\":\"We lead\",\"desc\":\"The bosses\",\"clan_score\":0,\"skill2\":1}", "", "", (r, o) => gid = (string)JsonNode.Parse(r)["data"]["groupId"]));
         As(Me(), () => BrainCloudClient.Instance.GroupService.JoinGroup(gid));
+        Do("call GallaRel GallaRelMainMenu Init true");   // the sign-in reads the clan's bonuses
+        Do("frames 3");
+        Assert.Equal(new[] { "BS", "1" }, new[] { "tag", "skill2" }.Select(k => PrefsJSON.GetString("clan", k)));
         OpenMyClan();
 
         Assert.Equal("Bosses [BS]", Text(Info + "Name"));
@@ -392,6 +395,7 @@ public class SocialTests : Fresh
         Do("call GallaRel GallaRelMainMenu LeaveMember");
         Do("frames 2");
         Assert.True(Printed(L("information") + ": " + L("leaved_clan")));
+        Assert.Equal(new[] { "", "0" }, new[] { "tag", "skill2" }.Select(k => PrefsJSON.GetString("clan", k)));
         OpenMyClan();
         Assert.True(Active(Clans + "MyClansBlock/NoneClan"));
     }

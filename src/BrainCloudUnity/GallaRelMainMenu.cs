@@ -1019,6 +1019,8 @@ namespace BrainCloudUnity
             PrefsJSON.Set("clan","owner","0");
             PrefsJSON.Set("clan","id","0");
             PrefsJSON.Set("clan","name","0");
+            PrefsJSON.Set("clan","tag","");
+            for (int i = 0; i < 9; i++) PrefsJSON.Set("clan","skill"+i,"0");
 
             GameObject.Find("Canvas").transform.Find("SocialPage").Find("RightBlock").Find("ClansBlock").Find("MyClansBlock").Find("Prealoder").gameObject.SetActive(false);
             if (GameObject.Find("Canvas/SocialPage"))
@@ -1106,6 +1108,8 @@ namespace BrainCloudUnity
             PrefsJSON.Set("clan","owner","0");
             PrefsJSON.Set("clan","id","0");
             PrefsJSON.Set("clan","name","0");
+            PrefsJSON.Set("clan","tag","");
+            for (int i = 0; i < 9; i++) PrefsJSON.Set("clan","skill"+i,"0");
             GameObject.Find("MAIN").GetComponent<MainMenu>().OpenPage("main");
             new MobileNativeMessage(""+Lang.mess["information"], ""+Lang.mess["leaved_clan"]);
         }
