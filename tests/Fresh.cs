@@ -50,6 +50,14 @@ public abstract class Fresh : IDisposable
         return printed.Exists(l => l.Contains(part));
     }
 
+    /// Runs frames until the toast shows the text (each toast stays a few seconds, in order).
+    protected bool Toasted(string text)
+    {
+        for (int i = 0; i < 2000; i++, Do("frames 1"))
+            if (Get<UnityEngine.UI.Text>("Toast/Text").text.Contains(text)) return true;
+        return false;
+    }
+
     public void Dispose()
     {
         EngineHost.Reset();

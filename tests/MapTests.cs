@@ -41,14 +41,6 @@ public class MapTests : Fresh
         Do("speed " + speed);
     }
 
-    /// Runs frames until the toast shows the text (each toast stays a few seconds, in order).
-    bool Toasted(string text)
-    {
-        for (int i = 0; i < 2000; i++, Do("frames 1"))
-            if (Get<Text>("Toast/Text").text.Contains(text)) return true;
-        return false;
-    }
-
     // 1. Arrival
 
     [Fact]

@@ -80,13 +80,6 @@ public class OnlineTests : Fresh, IDisposable
         return lines;
     }
 
-    bool Toasted(string text)
-    {
-        for (int i = 0; i < 1000; i++, Do("frames 1"))
-            if (Get<Text>("Toast/Text").text.Contains(text)) return true;
-        return false;
-    }
-
     // 1. Connect
 
     [Fact]
