@@ -421,6 +421,8 @@ public class MainScript : MonoBehaviour
 
                 PhotonView pv = GameObject.Find("MAINMP").GetComponent<PhotonView>();
                 pv.RPC("VoteKickPlayer", PhotonTargets.All, new object[] { PhotonNetwork.player.ID, _player_id });
+                isAllowKick = false;
+                StartCoroutine(AllowKick());
             }
             else
             {

@@ -325,11 +325,10 @@ public class OnlineTests : Fresh, IDisposable
     // 8. Kick vote
 
     [Fact]
-    public void A_kick_vote_needs_half_the_room_a_second_vote_on_the_same_player_is_refused_and_the_majority_disconnects_the_target()
+    public void A_kick_vote_needs_half_the_room_a_second_vote_waits_five_minutes_and_the_majority_disconnects_the_target()
     {
         Arrive();
-        int bob = Join("Bob"), ann = Join("Ann");
-        Join("Cid");
+        int bob = Join("Bob"), ann = Join("Ann"), cid = Join("Cid");
 
         Do("call " + Main + " MainScript VoteKickPlayer " + bob);
         Assert.Equal(new object[] { 1, bob }, Sent("VoteKickPlayer").Single());
@@ -339,8 +338,13 @@ public class OnlineTests : Fresh, IDisposable
         Assert.False(Active(C + "VoteKickWin/BtnYes"));   // the voter does not vote twice
         Do("call " + Main + " MainScript VoteKickPlayer " + bob);
         Assert.True(Printed(L("dont_kick2")));
+        Do("call " + Main + " MainScript VoteKickPlayer " + ann);
+        Assert.True(Printed(L("dont_kick")));
         Assert.Single(Sent("VoteKickPlayer"));
 
+        Do("frames 15000");   // the vote closed after 20 s; a new one may start after 300 s
+        Do("call " + Main + " MainScript VoteKickPlayer " + cid);
+        Assert.Equal(new object[] { 1, cid }, Sent("VoteKickPlayer").Last());
         Do("frames 1000");   // the vote closes after 20 s
         Assert.False(Active(C + "VoteKickWin"));
         Do("remote rpc " + bob + " VoteKickPlayer " + bob + " 1");
