@@ -14,6 +14,12 @@ public class AccountService: MonoBehaviour {
 		GooglePlayConnection.ActionPlayerDisconnected += OnPlayerDisconnected;
 		GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
 	}
+
+	void OnDestroy () {
+		GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
+		GooglePlayConnection.ActionPlayerDisconnected -= OnPlayerDisconnected;
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+	}
 	
 	public void Connect(){
 		if(GooglePlayConnection.State != GPConnectionState.STATE_CONNECTED){

@@ -55,9 +55,9 @@ public class ConnectInMenu : MonoBehaviour
             {
                 start_connect = true;
                 PhotonNetwork.automaticallySyncScene = true;
-                // ConnectUsingSettings is called only from a fresh peer, so pressing again during
-                // a connection does not start a second one.
-                if (PhotonNetwork.connectionStateDetailed == ClientState.PeerCreated)
+                // ConnectUsingSettings is called only while disconnected (a fresh peer or after a
+                // disconnect), so pressing again during a connection does not start a second one.
+                if (PhotonNetwork.connectionState == ConnectionState.Disconnected)
                 {
                     // The string passed is the app version, so clients with a different SecretKey
                     // are kept apart from each other.
@@ -172,14 +172,16 @@ public class ConnectInMenu : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // States missing from the switch give an empty status, which hides the popup and ends
-        // polling.
+        // States missing from the switch (a dropped connection) give an empty status, which hides
+        // the popup and ends polling.
         if (start_connect)
         {
             string status = "";
             switch (PhotonNetwork.connectionStateDetailed.ToString())
             {
                 case "ConnectingToNameServer": status = "" + Lang.mess["ConnectingToNameServer"] + "..."; break;
+                case "ConnectedToNameServer": status = "" + Lang.mess["ConnectingToNameServer"] + "..."; break;
+                case "DisconnectingFromNameServer": status = "" + Lang.mess["ConnectingToMasterserver"] + "..."; break;
                 case "PeerCreated": status = "" + Lang.mess["PeerCreated"] + ""; break;
                 case "Authenticating": status = "" + Lang.mess["Authenticating"] + "..."; break;
                 case "Authenticated": status = "" + Lang.mess["Authenticating"] + "..."; break;

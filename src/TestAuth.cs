@@ -20,6 +20,12 @@ public class TestAuth : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy () {
+		GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
+		GooglePlayConnection.ActionPlayerDisconnected -= OnPlayerDisconnected;
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+	}
+
 
 	private void ActionConnectionResultReceived(GooglePlayConnectionResult result) {
 	

@@ -83,7 +83,7 @@ public class OnlineTests : Fresh, IDisposable
     // 1. Connect
 
     [Fact]
-    public void Connecting_signs_in_first_then_the_popup_follows_the_states_and_the_lobby_opens_the_online_map_choice()
+    public void Connecting_signs_in_first_then_the_popup_follows_the_states_the_lobby_opens_the_online_map_choice_and_connects_again_after_a_disconnect()
     {
         Environment.SetEnvironmentVariable("BRAINCLOUD_GLOBALS", "{\"_MP_VERSION\": " + MainMenu.mp_ver + "}");
         BrainCloudClient.FailNext(40001, "AuthenticateUniversal");   // the menu's own sign-in fails
@@ -101,6 +101,12 @@ public class OnlineTests : Fresh, IDisposable
         Assert.Equal("true", PlayerPrefs.GetString("mp"));
         Assert.Equal(PrefsJSON.GetString("player", "profileId"), PhotonNetwork.player.customProperties["UserId"]);
         Assert.NotEqual("", PrefsJSON.GetString("player", "profileId"));
+
+        Do("call MAIN ConnectInMenu popUPMPWin disconnect");
+        Do("frames 2");
+        Do("call MAIN ConnectInMenu ConnectPhoton");
+        Do("frames 10");
+        Assert.Equal(ClientState.JoinedLobby, PhotonNetwork.connectionStateDetailed);
     }
 
     [Fact]

@@ -47,7 +47,7 @@ public static class PhotonNetwork
     public static ClientState connectionStateDetailed { get { return state; } }
     public static bool connected
     {
-        get { return state != ClientState.PeerCreated && state != ClientState.ConnectingToNameServer && state != ClientState.Disconnecting; }
+        get { return state != ClientState.PeerCreated && state != ClientState.ConnectingToNameServer && state != ClientState.Disconnecting && state != ClientState.Disconnected; }
     }
     public static ConnectionState connectionState
     {
@@ -55,7 +55,7 @@ public static class PhotonNetwork
         {
             switch (state)
             {
-                case ClientState.PeerCreated: return ConnectionState.Disconnected;
+                case ClientState.PeerCreated: case ClientState.Disconnected: return ConnectionState.Disconnected;
                 case ClientState.ConnectingToNameServer: return ConnectionState.Connecting;
                 case ClientState.Disconnecting: return ConnectionState.Disconnecting;
                 default: return ConnectionState.Connected;
@@ -100,14 +100,16 @@ public static class PhotonNetwork
 
     public static bool ConnectUsingSettings(string gameVersion)
     {
-        if (state != ClientState.PeerCreated)
+        if (state != ClientState.PeerCreated && state != ClientState.Disconnected)
         {
-            Debug.LogWarning("ConnectUsingSettings() failed. Can only connect while in state 'PeerCreated'. Current state: " + state);
+            Debug.LogWarning("ConnectUsingSettings() failed. Can only connect while disconnected. Current state: " + state);
             return false;
         }
         state = ClientState.ConnectingToNameServer;
         address = "nameserver.local";
+        Then(() => state = ClientState.ConnectedToNameServer);
         Then(() => state = ClientState.Authenticating);
+        Then(() => state = ClientState.DisconnectingFromNameServer);
         Then(() => { state = ClientState.ConnectingToMasterserver; address = "master.local"; });
         Then(() => state = ClientState.ConnectedToMaster);
         Then(() => state = ClientState.JoinedLobby);
@@ -116,7 +118,7 @@ public static class PhotonNetwork
 
     public static void Disconnect()
     {
-        if (state == ClientState.PeerCreated || state == ClientState.Disconnecting) return;
+        if (state == ClientState.PeerCreated || state == ClientState.Disconnecting || state == ClientState.Disconnected) return;
         steps.Clear();
         state = ClientState.Disconnecting;
         Then(Dropped);
@@ -125,7 +127,7 @@ public static class PhotonNetwork
     static void Dropped()
     {
         LeaveCurrentRoom();
-        state = ClientState.PeerCreated;
+        state = ClientState.Disconnected;
         address = "";
         Send("OnDisconnectedFromPhoton", null, false);
     }
@@ -432,7 +434,7 @@ public static class PhotonNetwork
     // The connection drops at once (no Disconnect call): objects of the room go, OnDisconnectedFromPhoton.
     public static void LoseConnection()
     {
-        if (state == ClientState.PeerCreated) return;
+        if (state == ClientState.PeerCreated || state == ClientState.Disconnected) return;
         steps.Clear();
         Dropped();
     }

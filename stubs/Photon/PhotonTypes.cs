@@ -23,8 +23,9 @@ public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting
 
 public enum ClientState
 {
-    PeerCreated, ConnectingToNameServer, Authenticating, ConnectingToMasterserver, ConnectedToMaster,
-    JoinedLobby, ConnectingToGameserver, Joining, Joined, Disconnecting
+    PeerCreated, ConnectingToNameServer, ConnectedToNameServer, Authenticating, DisconnectingFromNameServer,
+    ConnectingToMasterserver, ConnectedToMaster, JoinedLobby, ConnectingToGameserver, Joining, Joined, Disconnecting,
+    Disconnected
 }
 
 [AttributeUsage(AttributeTargets.Method)]
