@@ -10,7 +10,7 @@ public class Ads : MonoBehaviour, IRewardedVideoAdListener {
   public void Init()
   {
     Appodeal.disableLocationPermissionCheck();
-    Appodeal.initialize(appKey, Appodeal.REWARDED_VIDEO);
+    Appodeal.initialize(appKey, Appodeal.INTERSTITIAL | Appodeal.SKIPPABLE_VIDEO | Appodeal.BANNER | Appodeal.REWARDED_VIDEO);
       Appodeal.setRewardedVideoCallbacks(this);
   }
 

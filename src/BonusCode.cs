@@ -15,6 +15,7 @@ public class BonusCode : MonoBehaviour {
 
 	void Start() {
 		www_getbonus = new WWW("");
+		getbonus_bool = true;
 	}
 
 	public void SendCode() {
@@ -26,6 +27,11 @@ public class BonusCode : MonoBehaviour {
 	}
 
 	void Update() {
+		if(www_getbonus.isDone && !getbonus_bool && www_getbonus.error != null) {
+			GameObject.Find("Canvas").transform.Find("BonusCodePage").Find("Window").Find("Preloader").gameObject.SetActive(false);
+			getbonus_bool = true;
+			new MobileNativeMessage("" + Lang.mess["error"], "" + www_getbonus.error);
+		}
 		if(www_getbonus.isDone && !getbonus_bool && www_getbonus.error == null) {
 			GameObject.Find("Canvas").transform.Find("BonusCodePage").Find("Window").Find("Preloader").gameObject.SetActive(false);
 			getbonus_bool = true;

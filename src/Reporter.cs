@@ -97,10 +97,8 @@ public class Reporter : MonoBehaviour {
 	/// </summary>
 	void SendError(string logEnd, string title){
 		//собираем данные об устройстве
-		float deltaTime = 0.0f;
-		// deltaTime starts at 0 on each call, so this is a tenth of the last frame time. A 0.02 s
-		// frame gives 0.002, shown as 2 msec and 500 FPS.
-		deltaTime += (Time.deltaTime - deltaTime) * 0.1f; 
+		// The last frame's time: a 0.02 s frame is shown as 20 msec and 50 FPS.
+		float deltaTime = Time.deltaTime;
 		float msec = deltaTime * 1000.0f;
 		float fpsOut = 1.0f / deltaTime;
 		string text_send =	"==System Bug Report Log by Vexel Studio:==\n"

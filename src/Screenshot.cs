@@ -44,6 +44,12 @@ public class Screenshot : MonoBehaviour {
 
        int width = Screen.width;
        int height = Screen.height;
+       // The previous capture's texture and its preview sprite are freed before a new one is made.
+       if (shareTexture != null)
+       {
+           Destroy(image.sprite);
+           Destroy(shareTexture);
+       }
        shareTexture = new Texture2D(width, height, TextureFormat.RGB24, false);
        shareTexture.ReadPixels(new Rect(0, 0, width, height), 0, 0);
        shareTexture.Apply();

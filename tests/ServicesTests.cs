@@ -49,6 +49,7 @@ public class ServicesTests : Fresh, IDisposable
         // A new run of the game has no tester mode and the real clock.
         Settings.DeveloperMode = false;
         Environment.SetEnvironmentVariable("TIMESERVER_SHIFT_DAYS", null);
+        Environment.SetEnvironmentVariable("GAMESERVERS_DOWN", null);
         base.Dispose();
         if (Directory.Exists(prefsFile + ".savedgames")) Directory.Delete(prefsFile + ".savedgames", true);
     }
@@ -87,10 +88,13 @@ public class ServicesTests : Fresh, IDisposable
         Do("call MAIN Ads showSkippableVideo");
         Do("call MAIN Ads showBanner");
         Do("call MAIN Ads hideBanner");
+        Do("call MAIN Ads showInterstitialOrVideo");
+        Do("frames 1");
 
         Assert.Equal(before + 1000, Money);
         Assert.Contains("1000", Shown("Toast/Text"));
-        Assert.True(Printed("Ads: showing interstitial"));
+        Assert.True(Printed("Ads: showing interstitial (interstitial_button_click)"));
+        Assert.True(Printed("Ads: showing interstitial (default)"));
         Assert.True(Printed("Ads: showing skippable video"));
         Assert.True(Printed("Ads: showing bottom banner"));
         Assert.True(Printed("Ads: banner hidden"));
@@ -122,7 +126,7 @@ public class ServicesTests : Fresh, IDisposable
     }
 
     [Fact]
-    public void Bonus_codes_give_a_car_an_upgrade_or_levels_once_and_unknown_codes_nothing()
+    public void Bonus_codes_give_a_car_an_upgrade_or_levels_once_and_unknown_codes_or_a_failed_request_nothing()
     {
         Start("MainMenu");
         int level = PrefsJSON.GetInt("player", "level");
@@ -142,6 +146,11 @@ public class ServicesTests : Fresh, IDisposable
         Assert.True(Printed(L("information") + ": " + L("warning_rewrite_code")));
         Assert.True(Printed(L("information") + ": " + L("warning_none_db_code")));
         Assert.Equal(money, Money);
+
+        Environment.SetEnvironmentVariable("GAMESERVERS_DOWN", "1");
+        SendCode("CAR4");
+        Assert.False(Active(Code + "Preloader"));
+        Assert.True(Printed(L("error") + ": Cannot resolve destination host"));
     }
 
     // 4. Daily bonus

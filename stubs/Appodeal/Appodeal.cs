@@ -1,4 +1,4 @@
-// Stand-in for the Appodeal ads SDK: every ad type is loaded after initialize; show prints the
+// Stand-in for the Appodeal ads SDK: the ad types given to initialize are loaded; show prints the
 // ad; a rewarded video calls the listener's shown, finished and closed methods.
 using System;
 using System.Collections.Generic;
@@ -35,7 +35,7 @@ namespace AppodealAds.Unity.Api {
 		}
 
 		public static void initialize(string appKey, int adTypes) {
-			loaded = ~0;  // nothing to download here, so every ad type is ready
+			loaded = adTypes;  // nothing to download here, so the asked types are ready at once
 			EngineHost.Log("Ads: initialized (" + Names(adTypes) + ")");
 		}
 

@@ -1,7 +1,8 @@
 // Stand-in for the game's own web servers, reached through WWW: answers by the address's path.
 // ".../time.php" gives the Unix time in seconds (shifted by TIMESERVER_SHIFT_DAYS whole days);
 // ".../bonus/get?...&code=X" answers from bonuscodes.json beside this assembly, as a quoted JSON
-// string; a code works once (then -3), an unknown one gives -2. Anything else fails (no network).
+// string; a code works once (then -3), an unknown one gives -2. Anything else fails (no network),
+// and so does every request while the setting GAMESERVERS_DOWN is "1".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +14,7 @@ public static class GameServers {
 
 	public static bool TryAnswer(string url, out string text) {
 		text = null;
-		if (string.IsNullOrEmpty(url)) return false;
+		if (string.IsNullOrEmpty(url) || Environment.GetEnvironmentVariable("GAMESERVERS_DOWN") == "1") return false;
 		string path = url, query = "";
 		int q = url.IndexOf('?');
 		if (q >= 0) { path = url.Substring(0, q); query = url.Substring(q + 1); }
