@@ -228,7 +228,7 @@ public class Achievement : MonoBehaviour {
 		private achivDataJson[] data;
 		public JsonForAchiv () {}
 		public JsonForAchiv (List<Achiev> achievs) {
-			data = new achivDataJson [achievs.Count];
+			SetPrefs (achievs);
 			// The older compressed JSON save under "achiev" is converted once into the colon
 			// string, then its key is deleted.
 			if (PlayerPrefs.HasKey ("achiev")) { //Проверка: новая система
@@ -236,9 +236,8 @@ public class Achievement : MonoBehaviour {
 				return;
 			}
 			string[] parse = PrefsJSON.GetString ("player", "achiev").Split (new char[] { ':' });
-			for (int i = 0; i < data.Length; i++) {
-				// Entry count must match the achievements list; a save with fewer entries throws
-				// here.
+			for (int i = 0; i < data.Length && i < parse.Length; i++) {
+				// A save with fewer entries keeps fresh ones for the achievements added since.
 				data [i].Set (parse [i]);
 			} 
 		}
@@ -266,7 +265,7 @@ public class Achievement : MonoBehaviour {
 		public void NewSystemSaveData () {
 			SimpleJSON.JSONClass jsonClass = SimpleJSON.JSONNode.LoadFromCompressedBase64(PlayerPrefs.GetString("achiev")) as SimpleJSON.JSONClass;
 			for (int i = 0; i < data.Length; i++) {
-				data [i].Set(jsonClass [""+i]);
+				if (jsonClass [""+i] != null) data [i].Set(jsonClass [""+i]);
 			}
 			Save();
 			PlayerPrefs.DeleteKey ("achiev");

@@ -267,7 +267,7 @@ public class MenuTests : Fresh
 
     // 10
     [Fact]
-    public void An_achievement_pays_once_with_its_popup_and_the_list_shows_titles_progress_done_marks_and_info()
+    public void An_achievement_pays_once_with_its_popup_the_list_shows_titles_progress_done_marks_and_info_and_an_older_save_loads()
     {
         Start("MainMenu");
         Achievement.Unlock(2);
@@ -288,6 +288,12 @@ public class MenuTests : Fresh
         visits.GetComponent<Button>().onClick.Invoke();
         Assert.True(Active("Achievements/InfoWindow"));
         Assert.Equal(L("achiv_18") + " (0)", Shown("Achievements/InfoWindow/Title"));
+
+        string[] saved = PrefsJSON.GetString("player", "achiev").Split(':');
+        PrefsJSON.Set("player", "achiev", string.Join(":", saved.Take(22)));   // a save from before achievements 22 and 23
+        Do("scene MainMenu");
+        Achievement.Unlock(22);
+        Assert.Equal(new[] { "1", "0_2", "1", "0_0" }, new[] { 2, 18, 22, 23 }.Select(i => PrefsJSON.GetString("player", "achiev").Split(':')[i]));
     }
 
     // 11
