@@ -155,9 +155,10 @@ public class LocalJSON {
 
 
     private static void DecodeText(){
-        // The stored value is compressed Base64. If it does not decode to a JSON object, the "as"
-        // cast leaves json null.
+        // The stored value is compressed Base64. If it does not decode to a JSON object, the cache
+        // starts empty.
         json = JSONNode.LoadFromCompressedBase64(PlayerPrefs.GetString("local_data")) as JSONClass;
+        if (json == null) json = new JSONClass();
     }
 
     /// <summary>
