@@ -598,19 +598,13 @@ public class MainMenu : MonoBehaviour
             {
                 case "left":
                     if (select_map_time != 0)select_map_time--;
-                    if (select_map_time - 1 != 0)
-                    {
-                        GameObject.Find("Canvas/SelectLevelPage/LeftArrow").GetComponent<Image>().enabled = false;
-                        GameObject.Find("Canvas/SelectLevelPage/RightArrow").GetComponent<Image>().enabled = true;
-                    }
+                    GameObject.Find("Canvas/SelectLevelPage/LeftArrow").GetComponent<Image>().enabled = select_map_time != 0;
+                    GameObject.Find("Canvas/SelectLevelPage/RightArrow").GetComponent<Image>().enabled = true;
                 break;
                 case "right":
                     if (select_map_time != MapPreviewImages.Length - 1)select_map_time++;
-                    if (select_map_time + 1 != MapPreviewImages.Length - 1)
-                    {
-                        GameObject.Find("Canvas/SelectLevelPage/LeftArrow").GetComponent<Image>().enabled = true;
-                        GameObject.Find("Canvas/SelectLevelPage/RightArrow").GetComponent<Image>().enabled = false;
-                    }
+                    GameObject.Find("Canvas/SelectLevelPage/LeftArrow").GetComponent<Image>().enabled = true;
+                    GameObject.Find("Canvas/SelectLevelPage/RightArrow").GetComponent<Image>().enabled = select_map_time != MapPreviewImages.Length - 1;
                 break;
             }
             GameObject.Find("Canvas/SelectLevelPage/PreviewMapBG/PreviewMap").GetComponent<Image>().sprite = MapPreviewImages[select_map_time];
