@@ -204,8 +204,7 @@ public class ChangeTuning : MonoBehaviour {
 
 	//Смена Госномера
 	public void ChangeGosNomer(string _nomer){
-		// Plates of 7 or more characters are split after the sixth; shorter ones remove both
-		// plates for good.
+		// Plates of 7 or more characters are split after the sixth; shorter ones hide both plates.
 		if (_nomer.Length >= 7) {
 			// E.g. a 9-character plate shows 6 characters in part1 and 3 in part2.
 			string part1 = _nomer.Substring(0,6);
@@ -220,8 +219,8 @@ public class ChangeTuning : MonoBehaviour {
 			gameObject.transform.Find("Body").Find("GosNomer2").Find("Text").Find("part1").GetComponent<Text>().text = part1;
 			gameObject.transform.Find("Body").Find("GosNomer2").Find("Text").Find("part2").GetComponent<Text>().text = part2;
 		} else {
-			Destroy(gameObject.transform.Find("Body").Find("GosNomer1").gameObject);
-			Destroy(gameObject.transform.Find("Body").Find("GosNomer2").gameObject);
+			gameObject.transform.Find("Body").Find("GosNomer1").gameObject.SetActive(false);
+			gameObject.transform.Find("Body").Find("GosNomer2").gameObject.SetActive(false);
 		}
 	}
 

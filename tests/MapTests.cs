@@ -75,11 +75,11 @@ public class MapTests : Fresh
     }
 
     [Fact]
-    public void Arrival_without_a_plate_or_a_winch_removes_them()
+    public void Arrival_without_a_plate_or_a_winch_hides_the_plate_and_removes_the_winch()
     {
         Arrive();
 
-        Assert.Null(Car.transform.Find("Body/GosNomer1"));
+        Assert.False(Car.transform.Find("Body/GosNomer1").gameObject.activeSelf);
         Assert.Null(GameObject.Find("LebedkaBtn"));
         Assert.Null(Car.transform.Find("Body/StaticObject/Ropes"));
         Assert.True(Car.transform.Find("Body/Tunings/tuning0").gameObject.activeSelf);
