@@ -26,7 +26,7 @@ public class Avatars : MonoBehaviour {
 				GO.transform.Find("Icon").GetComponent<UnityEngine.UI.Image>().sprite = AvatarsIcon[i];
 				int price = 0;
 				if(i < 3){price = 0;}
-				if(i > 3 && i < 8){price = 10000;}
+				if(i >= 3 && i < 8){price = 10000;}
 				if(i >= 8){price = 50000;}
 				GO.transform.Find("Price").Find("text").GetComponent<UnityEngine.UI.Text>().text = ""+price;
 				GO.GetComponent<AvatarBlock>().price = price;
