@@ -760,12 +760,9 @@ public class Lang : MonoBehaviour
                     mess.Add("bonus2", "к обьему топливного бака");
                     mess.Add("bonus3", "к проходимости");
                     mess.Add("you_are_sure", "Вы уверены что хотите купить бонус");
-                    // These bonus percentages are not the same as the ones in case 0 (+10% and
-                    // +20% here, against +5% and +15% there). A player therefore sees different
-                    // figures depending on the language.
-                    mess.Add("bonus0_title", "+10% к доходу");
+                    mess.Add("bonus0_title", "+5% к доходу");
                     mess.Add("bonus1_title", "+5% к мощности");
-                    mess.Add("bonus2_title", "+20% к емкости бака");
+                    mess.Add("bonus2_title", "+15% к емкости бака");
                     mess.Add("bonus3_title", "+7% к проходимости");
                     mess.Add("select_map", "Выбор карты");
                     mess.Add("multiplayer_title", "По сети");
@@ -1198,9 +1195,9 @@ public class Lang : MonoBehaviour
                     mess.Add("bonus2", "to tank capacity");
                     mess.Add("bonus3", "to passability");
                     mess.Add("you_are_sure", "Are you sure you want to buy this bonus");
-                    mess.Add("bonus0_title", "+10% income");
+                    mess.Add("bonus0_title", "+5% income");
                     mess.Add("bonus1_title", "+5% engine power");
-                    mess.Add("bonus2_title", "+20% tank capacity");
+                    mess.Add("bonus2_title", "+15% tank capacity");
                     mess.Add("bonus3_title", "+7% terrain passability");
                     mess.Add("select_map", "Map select");
                     mess.Add("multiplayer_title", "Multiplayer");
