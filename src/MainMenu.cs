@@ -635,7 +635,6 @@ public class MainMenu : MonoBehaviour
             break;
             case "silver":
                 Canvas.transform.Find("UpBarPage/UpBarBg/Bar/BG/MoneyCount").GetComponent<Text>().text = "" + value;
-                Canvas.transform.Find("UpBarPage/UpBarBg/Bar/BG/MoneyCount").GetComponent<Text>().text = "" + MoneyTransaction.GetMoney();
                 GameObject.Find("MAIN").GetComponent<ProfileManager>().ShowLevel();
             break;
             case "refresh":
