@@ -666,9 +666,9 @@ public class GallaRelMainMenu : MonoBehaviour
 				// A new clan starts with score 0 and skill slots 0 to 9 set to 0. Only slots 0 to
 				// 5 are shown in the bonus list.
 				string clanData = "{" + "\"logo\":\"" + logoClan + "\""
-					+ ",\"tag\":\"" + tagClan + "\""
-					+ ",\"slogan\":\"" + sloganClan + "\""
-					+ ",\"desc\":\"" + descClan + "\""
+					+ ",\"tag\":" + new SimpleJSON.JSONData (tagClan).ToString ()
+					+ ",\"slogan\":" + new SimpleJSON.JSONData (sloganClan).ToString ()
+					+ ",\"desc\":" + new SimpleJSON.JSONData (descClan).ToString ()
 					+ ",\"clan_score\":0"
 					+ ",\"skill0\":0"
 					+ ",\"skill1\":0"

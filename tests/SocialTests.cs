@@ -273,13 +273,13 @@ public class SocialTests : Fresh
         Start("MainMenu");
         MoneyTransaction.AddMoney(1000000, false);
         int money = MoneyTransaction.GetMoney();
-        FillClan("Trucks", "TRK", 3, "Go go go", "Best truckers of the north");
+        FillClan("Trucks", "T\"K", 3, "Go go go", "Best truckers of the north");   // a quote stays text
         Do("call GallaRel GallaRelMainMenu CreateClan");
         Do("frames 6");
 
         Assert.InRange(money - MoneyTransaction.GetMoney(), 990000, 1000000);   // the fee, less the spending achievement's award
         Assert.True(Active(Info.TrimEnd('/')));
-        Assert.Equal("Trucks [TRK]", Text(Info + "Name"));
+        Assert.Equal("Trucks [T\"K]", Text(Info + "Name"));
         Assert.Equal("clan_logo3", Get<Image>(Info + "ImageLogo").sprite.name);
         Assert.Equal("Go go go", Text(Info + "Slogan"));
         Assert.Equal("Best truckers of the north", Text(Info + "Desc"));

@@ -955,9 +955,9 @@ namespace BrainCloudUnity
                     string _data = "{";
 
                     _data += "\"logo\":\"" + _logo + "\"";
-                    _data += ",\"tag\":\"" + _tag + "\"";
-                    _data += ",\"slogan\":\"" + _slogan + "\"";
-                    _data += ",\"desc\":\"" + _desc + "\"";
+                    _data += ",\"tag\":" + new JSONData(_tag).ToString();
+                    _data += ",\"slogan\":" + new JSONData(_slogan).ToString();
+                    _data += ",\"desc\":" + new JSONData(_desc).ToString();
                     _data += ",\"clan_score\":0";
                     _data += ",\"skill0\":0";
                     _data += ",\"skill1\":0";
