@@ -702,7 +702,9 @@ public class GallaRelMainMenu : MonoBehaviour
 		PrefsJSON.Set ("clan", "name", jsonResult["data"]["name"].AsString);
 	}
 	private void ErrorCreateClan (int status, int reasonCode, string jsonError, object cbObject) {
-
+		GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("ClansBlock").Find ("MyClansBlock").Find ("Prealoder").gameObject.SetActive (false);
+		MoneyTransaction.AddMoney (1000000, true);
+		new MobileNativeMessage (""+Lang.mess["attention"], ""+Lang.mess["error"]);
 	}
 
 	public void DeleteClan(){

@@ -272,8 +272,12 @@ public class SocialTests : Fresh
     {
         Start("MainMenu");
         MoneyTransaction.AddMoney(1000000, false);
-        int money = MoneyTransaction.GetMoney();
         FillClan("Trucks", "T\"K", 3, "Go go go", "Best truckers of the north");   // a quote stays text
+        BrainCloudClient.FailNext(40001, "CreateGroup");   // a refused first try gives the fee back
+        Do("call GallaRel GallaRelMainMenu CreateClan");
+        Do("frames 3");
+        Assert.True(Printed(L("attention") + ": " + L("error")) && !Shell.Get(Clans + "MyClansBlock/Prealoder").activeSelf);
+        int money = MoneyTransaction.GetMoney();
         Do("call GallaRel GallaRelMainMenu CreateClan");
         Do("frames 6");
 
