@@ -363,6 +363,10 @@ public class SocialTests : Fresh
         Assert.Equal("151", Text(Info + "Score"));
         Do("call GallaRel GallaRelMainMenu BuySkills 1");   // 1000
         Assert.True(Printed(L("information") + ": " + L("clan_scores_none")));
+        BrainCloudClient.FailNext(40001, "IncrementGroupData");   // a refused purchase grants no bonus
+        Do("call GallaRel GallaRelMainMenu BuySkills 0");
+        Do("frames 6");
+        Assert.Equal(0, PrefsJSON.GetInt("clan", "skill0"));
         Do("call GallaRel GallaRelMainMenu BuySkills 0");   // 100
         Do("frames 6");
         Assert.True(Printed(L("information") + ": " + L("bonus_buy_ok")));

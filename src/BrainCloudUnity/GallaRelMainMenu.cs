@@ -1062,7 +1062,7 @@ namespace BrainCloudUnity
                 _data += ",\"skill"+_skill_id+"\":1";
                 _data += "}";
 
-                BrainCloudClient.Instance.GroupService.IncrementGroupData(open_group_id, _data, SuccessIncrementGroupData, ErrorIncrementGroupData);
+                BrainCloudClient.Instance.GroupService.IncrementGroupData(open_group_id, _data, SuccessIncrementGroupData, ErrorIncrementGroupData, _skill_id);
 
                 PrefsJSON.Set("clan","skill"+_skill_id,"1");
             }
@@ -1083,6 +1083,7 @@ namespace BrainCloudUnity
 
         private void ErrorIncrementGroupData(int status, int reasonCode, string jsonError, object cbObject)
         {
+            PrefsJSON.Set("clan","skill"+cbObject,"0");
             GameObject.Find("Canvas").transform.Find("SocialPage").Find("RightBlock").Find("ClansBlock").Find("MyClansBlock").Find("Prealoder").gameObject.SetActive(false);
             if (GameObject.Find("Canvas/SocialPage"))
             {
