@@ -137,7 +137,6 @@ public class GallaRelGame : MonoBehaviour {
     {
         GameObject.Find("Canvas").transform.Find("AddClanWin").gameObject.SetActive(false);
         BrainCloudClient.Instance.GroupService.GetMyGroups(SuccessGetMyGroup, null, null);
-        MainScript.ShowTextTicker("Игрок " + PrefsJSON.GetString("player", "local_name") + " вступил в клан " + PotentialGroupName);
     }
 
     void SuccessGetMyGroup(string responseData, object cbObject)
@@ -155,6 +154,7 @@ public class GallaRelGame : MonoBehaviour {
     void SuccessJoinGroup(string responseData, object cbObject)
     {
         Toast.Show("" + Lang.mess["joined_clan"]);
+        MainScript.ShowTextTicker("Игрок " + PrefsJSON.GetString("player", "local_name") + " вступил в клан " + PotentialGroupName);
     }
 
     public void UpdateUserRoomName()
