@@ -323,9 +323,9 @@ public class GallaRelMainMenu : MonoBehaviour
 				GO.transform.Find ("ButtonDelete").GetComponent<Values> ().str = jsonFriend ["data"] ["response"] ["data"] ["friends"] [i] ["playerId"].AsString;
 				GO.transform.Find ("ButtonDelete").GetComponent<Button> ().onClick.AddListener (() => RemoveFriend (GO.transform.Find ("ButtonDelete").GetComponent<Values> ().str));
 
-				// The online state is read as summaryFriendData converted to a bool. Only rows
-				// counted as online show the "On" status object.
-				if(jsonFriend ["data"] ["response"] ["data"] ["friends"] [i] ["summaryFriendData"].AsBool == true){//if online
+				// The online state is the friend's "online" flag. Only rows counted as online show
+				// the "On" status object.
+				if(jsonFriend ["data"] ["response"] ["data"] ["friends"] [i] ["online"].AsBool == true){//if online
 					count_friends_online++;
 					GO.transform.Find("Status").transform.Find ("On").gameObject.SetActive (true);
 				}else{
@@ -333,8 +333,8 @@ public class GallaRelMainMenu : MonoBehaviour
 				}
 			}
 			Text infoText = GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("FriendsListBlock").Find ("InfoText").GetComponent<Text> ();
-			// The online count is appended to whatever text InfoText already holds.
-			infoText.text = infoText.text + " || "+Lang.mess["in_online"]+": "+count_friends_online;
+			// The online count follows InfoText's own text, in place of the count shown before.
+			infoText.text = infoText.text.Split (new string[] { " || " }, StringSplitOptions.None) [0] + " || "+Lang.mess["in_online"]+": "+count_friends_online;
 		} else {
 			GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("FriendsListBlock").Find ("NoneFriends").gameObject.SetActive (true);
 		}
