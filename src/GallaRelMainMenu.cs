@@ -374,7 +374,7 @@ public class GallaRelMainMenu : MonoBehaviour
 		}else{
 			GetPage.Find ("Connect").gameObject.SetActive (false);
 			GameObject.Find ("Canvas").transform.Find ("FriendInfoPage").Find ("Background/Status").GetComponent<Text> ().text = Lang.mess ["off_online"].ToString().ToUpper();
-			GameObject.Find ("Canvas").transform.Find ("FriendInfoPage").Find ("Background/Status").GetComponent<Text>().color = new Color(198,198,198);
+			GameObject.Find ("Canvas").transform.Find ("FriendInfoPage").Find ("Background/Status").GetComponent<Text>().color = new Color32(198,198,198,255);
 		}
 	}
 
@@ -420,6 +420,7 @@ public class GallaRelMainMenu : MonoBehaviour
 			// read as 0 and hide it.
 			if (parseData ["data"] ["statistics"] ["room_name"].AsInt > 0) {				
 				GetPage.Find ("Connect").Find ("Connect2").gameObject.SetActive (true);
+				GetPage.Find ("Connect").Find ("Connect2").GetComponent<UnityEngine.UI.Button> ().onClick.RemoveAllListeners ();
 				GetPage.Find ("Connect").Find ("Connect2").GetComponent<UnityEngine.UI.Button> ().onClick.AddListener (() => ConnectRoomFriend (parseData ["data"] ["statistics"] ["room_name"]));
 			} else {
 				GetPage.Find ("Connect").Find ("Connect2").gameObject.SetActive (false);

@@ -535,7 +535,7 @@ namespace BrainCloudUnity
             {
                 Fields.Find("Connect").gameObject.SetActive(false);
                 GameObject.Find("Canvas").transform.Find("FriendInfoPage").Find("Background/Status").GetComponent<Text>().text = Lang.mess["off_online"].ToString().ToUpper();
-                GameObject.Find("Canvas").transform.Find("FriendInfoPage").Find("Background/Status").GetComponent<Text>().color = new Color(198,198,198);
+                GameObject.Find("Canvas").transform.Find("FriendInfoPage").Find("Background/Status").GetComponent<Text>().color = new Color32(198,198,198,255);
             }
 
             BrainCloudClient.Instance.FriendService.ReadFriendPlayerState(_playerId, SuccessLoadFriendInfo);
@@ -594,6 +594,7 @@ namespace BrainCloudUnity
                 if (parseData["data"]["statistics"]["room_name"].AsInt > 0)
                 {
                     Fields.Find("Connect").Find("Connect2").gameObject.SetActive(true);
+                    Fields.Find("Connect").Find("Connect2").GetComponent<Button>().onClick.RemoveAllListeners();
                     Fields.Find("Connect").Find("Connect2").GetComponent<Button>().onClick.AddListener(
                     () => {
                         ConnectRoomFriend((string)parseData["data"]["statistics"]["room_name"]);
