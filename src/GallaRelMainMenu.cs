@@ -265,6 +265,7 @@ public class GallaRelMainMenu : MonoBehaviour
 	IEnumerator StartLoad(string _playerId,string _url) {
 		WWW www = new WWW (_url);
 		yield return www;
+		www.Dispose ();
 	}
 
 	private void SuccessLoadFriends(string responseData, object cbObject){

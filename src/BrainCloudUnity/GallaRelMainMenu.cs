@@ -390,6 +390,7 @@ namespace BrainCloudUnity
         {
             WWW www = new WWW(_url);
             yield return www;
+            www.Dispose();
         }
 
         private void SuccessLoadFriends(string responseData, object cbObject)
