@@ -434,6 +434,7 @@ public class Lang : MonoBehaviour
                     mess.Add("player_already_friends", "Этот игрок уже состоит у вас в друзьях");
                     mess.Add("accept_connect_to_player", "Желаете ли вы подключиться к этому игроку?");
                     mess.Add("accept_delete_friend", "Вы желаете удалить этого друга?");
+                    mess.Add("err_delete_friend", "Не удалось удалить друга, попробуйте позже");
                     mess.Add("delete", "Удалить");
                     mess.Add("help_repair_desc", "При нажатии данной клавишы вы поможете отремонтировать нуждающуюся машину (это бесплатно)");
                     mess.Add("chat", "Чат");
@@ -903,6 +904,7 @@ public class Lang : MonoBehaviour
                     mess.Add("player_already_friends", "Этот игрок уже состоит у вас в друзьях");
                     mess.Add("accept_connect_to_player", "Желаете ли вы подключиться к этому игроку?");
                     mess.Add("accept_delete_friend", "Вы желаете удалить этого друга?");
+                    mess.Add("err_delete_friend", "Не вдалося видалити друга, спробуйте пізніше");
                     mess.Add("delete", "Удалить");
                     mess.Add("help_repair_desc", "При нажатии данной клавишы вы поможете отремонтировать нуждающуюся машину (это бесплатно)");
                     mess.Add("chat", "Чат");
@@ -1338,6 +1340,7 @@ public class Lang : MonoBehaviour
                     mess.Add("player_already_friends", "This player is already in your friend list");
                     mess.Add("accept_connect_to_player", "Do you want to connect to this player?");
                     mess.Add("accept_delete_friend", "Do you want to remove this friend?");
+                    mess.Add("err_delete_friend", "Could not remove the friend, try again later");
                     mess.Add("delete", "Remove");
                     mess.Add("help_repair_desc", "When you press this key, you will help repair the car in need (free of charge)");
                     mess.Add("chat", "Chat");

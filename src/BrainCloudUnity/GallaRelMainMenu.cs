@@ -551,7 +551,8 @@ namespace BrainCloudUnity
             string[] playerIds = new string[]{_playerId};
             BrainCloudClient.Instance.FriendService.RemoveFriends(
                 playerIds,
-                SuccessRemoveFriend);
+                SuccessRemoveFriend,
+                ErrorDeleteFriend);
         }
 
         private void SuccessRemoveFriend(string responseData, object cbObject)
