@@ -230,9 +230,9 @@ public class GallaRelMainMenu : MonoBehaviour
 
 	private void SuccessMyGroupsSkills(string responseData, object cbObject) {
 		SimpleJSON.JSONNode jsonResult = SimpleJSON.JSONNode.Parse (responseData);
-		// Only skills 0 to 3 are copied here, and only set to "1". A skill reported as 0 does not
+		// Skills 0 to 5 are copied here, and only set to "1". A skill reported as 0 does not
 		// clear a stored "1".
-		for(int i=0;i<4;i++){
+		for(int i=0;i<6;i++){
 			if(jsonResult ["data"] ["data"]["skill"+i].AsInt==1){
 				PrefsJSON.Set ("clan", "skill"+i+"", "1");
 			}
