@@ -161,7 +161,7 @@ public class GallaRelGame : MonoBehaviour {
     {
         // Built by string concatenation; avatar is sent as a JSON string, e.g. avatar 3 gives
         // "avatar" : "3".
-        var update_latest_name_json = "{ \"room_name\" : \"" + PhotonNetwork.room.name + "\", " + "\"avatar\" : \"" + PrefsJSON.GetInt("player", "avatar") + "\" }";
+        var update_latest_name_json = "{ \"room_name\" : " + new JSONData(PhotonNetwork.room.name).ToString() + ", " + "\"avatar\" : \"" + PrefsJSON.GetInt("player", "avatar") + "\" }";
         // Room name and avatar are stored as summary friend data for friends to read.
         BrainCloudClient.Instance.PlayerStateService.UpdateSummaryFriendData(update_latest_name_json, null, null, null);
     }

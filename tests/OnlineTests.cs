@@ -177,11 +177,12 @@ public class OnlineTests : Fresh, IDisposable
         Do("call MAIN MainMenu StartGame");
         Assert.True(Active(toggle) && Get<Toggle>(toggle).interactable);
         Get<Toggle>(toggle).isOn = true;
-        Do(type + "mine");
+        Do(type + "mi\"ne");
         Do("call MAIN ConnectInMenu FriendCreateServer");
         Do("frames 10");
 
-        Assert.Equal("mine", PhotonNetwork.room.name);
+        Assert.Equal("mi\"ne", PhotonNetwork.room.name);
+        Assert.Equal("mi\"ne", (string)Me["summaryFriendData"]["room_name"]);   // friends see the name as typed
         Assert.False(PhotonNetwork.room.visible);
         Assert.Equal("0", Application.loadedLevelName);
         Assert.Equal("Player#1", Car.name);
