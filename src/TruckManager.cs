@@ -31,7 +31,7 @@ public class TruckManager : MonoBehaviour {
 			MainScript.car.GetComponent<Rigidbody>().isKinematic = true;
 			MainScript.car.transform.position += Vector3.up;
 			MainScript.car.transform.eulerAngles = new Vector3 (0, MainScript.car.transform.eulerAngles.y, 0);
-			GameObject truckObj = Instantiate (MainScript.car.GetComponent<InfoCar> ()._ClassCar == InfoCar.ClassCar.Truck ? truckPrefabBig : truckPrefabSmall, MainScript.car.transform.position + MainScript.car.transform.InverseTransformPoint (MainScript.car.transform.FindChild ("Body/StaticObject/TrailerConnect").position), MainScript.car.transform.rotation);
+			GameObject truckObj = Instantiate (MainScript.car.GetComponent<InfoCar> ()._ClassCar == InfoCar.ClassCar.Truck ? truckPrefabBig : truckPrefabSmall, MainScript.car.transform.FindChild ("Body/StaticObject/TrailerConnect").position, MainScript.car.transform.rotation);
 			myTruck = truckObj.GetComponent<Truck> ();
 				myTruck.ConnectTrailerMe ();
 				myTruck.SelectGryz (gryzID);
@@ -46,7 +46,7 @@ public class TruckManager : MonoBehaviour {
 		Coupling tuple = new Coupling ();
 		tuple.trailerConnect = GameObject.Find (playerName);
 		if (IsCanCreate(tuple.trailerConnect)) {
-			GameObject truckObj = Instantiate (tuple.trailerConnect.GetComponent<InfoCar> ()._ClassCar == InfoCar.ClassCar.Truck ? truckPrefabBig : truckPrefabSmall, tuple.trailerConnect.transform.position + tuple.trailerConnect.transform.InverseTransformPoint (tuple.trailerConnect.transform.FindChild ("Body/StaticObject/TrailerConnect").position), tuple.trailerConnect.transform.rotation);
+			GameObject truckObj = Instantiate (tuple.trailerConnect.GetComponent<InfoCar> ()._ClassCar == InfoCar.ClassCar.Truck ? truckPrefabBig : truckPrefabSmall, tuple.trailerConnect.transform.FindChild ("Body/StaticObject/TrailerConnect").position, tuple.trailerConnect.transform.rotation);
 			tuple.truck = truckObj.GetComponent<Truck> ();
 			// The struct copy is stored before its truck is set up; that is fine, since both
 			// fields are already assigned and only the referenced objects change.

@@ -326,6 +326,7 @@ public class MapTests : Fresh
     {
         Arrive(() => PrefsJSON.Set("clan", "id", "clan000001"));
         float mass = Car.GetComponent<Rigidbody>().mass;
+        Car.transform.eulerAngles = new Vector3(0, 90, 0);
         Do("trigger MissionsGroup/Start0 enter");
         Do("call " + Main + " MainScript StartMission true");
 
@@ -334,6 +335,7 @@ public class MapTests : Fresh
         Assert.True(Shell.Get("MissionsGroup/Finish0_0").activeSelf);
         Assert.False(Shell.Get("MissionsGroup/Start1").activeSelf);
         Assert.True(Shell.Get("TrailerSmall(Clone)/Gryz/Boxes").activeSelf);
+        Assert.True(Car.transform.Find("Body/StaticObject/TrailerConnect").position == Shell.Get("TrailerSmall(Clone)").transform.position);
 
         Do("trigger MissionsGroup/Finish0_0 enter");
         Assert.Equal(1500, OnMain<MainScript>().money_round);

@@ -420,13 +420,15 @@ public class OnlineTests : Fresh, IDisposable
         int bob = Join("Bob");
         Assert.Equal(new[] { "ChangeStateMP", "ActivateGryzMP", "EmergencyMP", "Trailer" }, PhotonNetwork.SentRpcs.Select(r => r.method));
         // Bob's client runs what this one sent it: seen from here, the same arrives from Bob's car.
+        GameObject other = GameObject.Find("Player#" + bob);
+        other.transform.eulerAngles = new Vector3(0, 90, 0);
         foreach (PhotonNetwork.SentRpc rpc in PhotonNetwork.SentRpcs.ToList())
             PhotonNetwork.RemoteRpc(bob, rpc.method, new object[] { bob }.Concat(rpc.args.Skip(1)).Select(a => (object)Convert.ToString(a, CultureInfo.InvariantCulture)).ToArray());
         Do("frames 30");
-        GameObject other = GameObject.Find("Player#" + bob);
         Assert.True(other.transform.Find("Body/HelpTrigger").gameObject.activeSelf && other.GetComponent<VehicleMain>().state_emer);
         Truck trailer = UnityEngine.Object.FindObjectsOfType<Truck>().Single(t => t != Get<TruckManager>(Main).myTruck);
         Assert.True(trailer.transform.Find("Gryz/Boxes").gameObject.activeSelf);
+        Assert.True(other.transform.Find("Body/StaticObject/TrailerConnect").position == trailer.transform.position);
 
         Do("remote leave " + bob);
         int ann = Join("Ann");
