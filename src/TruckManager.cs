@@ -79,7 +79,7 @@ public class TruckManager : MonoBehaviour {
 	}	
 	void RemoveTruckOther(string playerName){
 		for (int i = 0; i < connects.Count; i++) {
-			if (connects[i].GetName() == playerName) {
+			if (connects[i].trailerConnect != null && connects[i].GetName() == playerName) {
 				Destroy (connects [i].truck.gameObject);
 				connects.RemoveAt (i);
 				break;
