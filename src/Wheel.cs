@@ -42,8 +42,8 @@ public class Wheel : MonoBehaviour {
 	float divider = 1;
 
 	/// <summary>
-	/// Setup is delayed so the wheel controllers exist first; until Start2 runs, wc and the
-	/// particle modules are unset and the trigger callbacks must not touch them.
+	/// Setup is delayed so the wheel controllers exist first; until Start2 adds the wheel to the
+	/// manager, the particle modules are unset and the manager leaves its particle alone.
 	/// </summary>
 	void Start () {
 		StartCoroutine(Start2());

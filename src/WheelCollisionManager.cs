@@ -117,7 +117,9 @@ public class WheelCollisionManager : MonoBehaviour {
 			_wheel.dragSurface = sp.drag / wheelCount;
 			_wheel.SetTire (GetPercentForWheelType (_wheel.wheelType, sp.type));	
 
-			if (_wheel.isUseParticle) {
+			// Until the wheel's delayed set-up adds it, its particle is unset and only the surface
+			// values apply.
+			if (_wheel.isUseParticle && wheels.Contains (_wheel)) {
 				if (ChangeParticleForWheel (_wheel, GetComponent<PrefabManager> ().particlePrefabs [(int)sp.type])) {
 					_wheel.particle.Play ();
 				}
@@ -129,7 +131,7 @@ public class WheelCollisionManager : MonoBehaviour {
 	public void GSTriggerExit( Collider coll, Wheel _wheel ){
 		if( coll.tag == "Surface" ){
 			_wheel.isGround = false;
-			if (_wheel.isUseParticle) {
+			if (_wheel.isUseParticle && wheels.Contains (_wheel)) {
 				_wheel.particle.Stop ();
 			}
 			RemoveListSurface (_wheel);

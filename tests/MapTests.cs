@@ -676,11 +676,16 @@ public class MapTests : Fresh
     public void A_surface_changes_the_wheel_friction_and_the_drag_until_the_wheel_leaves_it()
     {
         Arrive();
+        string wheel = Car.name + "/ParticleVisuals/LF";
+        float lift = OnMain<Rope>().liftSpeed;
+        Do("trigger " + wheel + " enter Mud");   // before the wheel's set-up, five seconds in
         Do("frames 260");
+        Do("trigger " + wheel + " exit Mud");
+        Assert.Equal(lift, OnMain<Rope>().liftSpeed);
+        Assert.False(Printed("Exception"));
         Rigidbody body = Car.GetComponent<Rigidbody>();
         float drag = body.drag;
         WheelController wc = Controller.wheels[0].wc;
-        string wheel = Car.name + "/ParticleVisuals/LF";
 
         Do("trigger " + wheel + " enter Mud");
         Do("frames 15");
@@ -692,6 +697,7 @@ public class MapTests : Fresh
         Assert.Equal(WheelController.FrictionPresets.Generic, wc.forwardFriction.preset);
         Assert.Equal(1f, wc.forwardFriction.forceCoefficient, 3);
         Assert.Equal(drag, body.drag);
+        Assert.Equal(lift, OnMain<Rope>().liftSpeed);
     }
 
     [Fact]
