@@ -124,6 +124,7 @@ public class WheelCollisionManager : MonoBehaviour {
 					_wheel.particle.Play ();
 				}
 			}
+			_wheel.isGround = true;
 			// The grounded count rises once per Surface trigger entered and falls once per exit.
 			wheelsIsGroundedCount++;
 		}

@@ -698,6 +698,11 @@ public class MapTests : Fresh
         Assert.Equal(1f, wc.forwardFriction.forceCoefficient, 3);
         Assert.Equal(drag, body.drag);
         Assert.Equal(lift, OnMain<Rope>().liftSpeed);
+
+        Do("call " + Main + " WheelCollisionManager Clear");   // no particles: the drag still applies
+        Do("trigger " + wheel + " enter Mud");
+        Do("frames 15");
+        Assert.True(body.drag > drag);
     }
 
     [Fact]
