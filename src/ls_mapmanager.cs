@@ -169,8 +169,8 @@ public class ls_mapmanager : MonoBehaviour {
 				ls.prefab.transform.SetSiblingIndex(0);
 				// Name and index are set before the allowed check, so DelObj can find the icon by
 				// the name "gruz"+index.
-				ls.prefab.name = "gruz" + Gruza.Count;
-				ls.index = Gruza.Count;
+				ls.prefab.name = "gruz" + ls.GetComponent<StartMissionObj>().mission_id;
+				ls.index = ls.GetComponent<StartMissionObj>().mission_id;
 
 				if(AllowedCargo[(int)ls.GetComponent<StartMissionObj>()._TypeeGryz]) Gruza.Add(ls);
 				else Destroy(ls.prefab);
