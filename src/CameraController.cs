@@ -67,7 +67,7 @@ public class CameraController : MonoBehaviour
 		
 		//Выбор цели для камеры
 		switch (curr_cam_id) {
-			case 1: target = MainScript.car; break;
+			case 1: target = MainScript.car; m_smoothLastPos = target_transform.position + target_transform.TransformDirection(target_rb.centerOfMass); break;
 			case 2: target = PosCam[0]; break;
 			case 3: target = PosCam[1]; break;
 			// TBOrbit is switched off at the top of every call, so orbit mode only lasts until the
