@@ -18,6 +18,7 @@ public class RespawnPlayer : MonoBehaviour {
 					break;
 				}
 			}
+			old_start_pos = start_pos;
 
 			GameObject.Find("MAIN").GetComponent<MainScript>().RespawnPlayer(start_pos);
 		}
