@@ -213,7 +213,7 @@ public class Rope : MonoBehaviour {
         LineRend.SetPosition(0, OtkydaObj.transform.position);
         LineRend.SetPosition(1, KydaObj.position);
         //Тащим
-        Vector3 direction = GerForceDirection();
+        Vector3 direction = GetForceDirection();
         // The pull ramps up. Each physics step moves the force 1/200 of the way to tempRopeForce,
         // so full force is reached after 200 fixed steps, and a fresh attach starts at zero.
         tempForLerpStart = Mathf.MoveTowards(tempForLerpStart, tempRopeForce, tempRopeForce / 200f);
@@ -251,7 +251,7 @@ public class Rope : MonoBehaviour {
         }
     }
 
-    Vector3 GerForceDirection() {
+    Vector3 GetForceDirection() {
         Vector3 direction = KydaObj.position - OtkydaObj.transform.position;
         // The angle is 0..180. The raw, unnormalized direction gets the car's right vector times
         // the angle's distance from 90. At 60 degrees, 30 * right is added, so sideways pull can
