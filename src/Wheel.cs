@@ -88,16 +88,16 @@ IEnumerator Start2 () {
 	}
 
 	//Изменит параметры источника в зависимости угловой скорости колеса
-	public void ChangeMax(Vector3 _velocityParticle,float _emission,float _starsSpeed) {
+	public void ChangeMax(Vector3 _velocityParticle,float _emission,float _startSpeed) {
 		// Steps are divisors, so a zero component in any argument gives infinity and later NaN or
 		// zero output; with maxAngularVelocity 10 and emission 50, stepEmission is 0.2, so full
 		// speed emits 50.
 		stepVelocityOverLifetime = new Vector3(maxAngularVelocity/_velocityParticle.x,maxAngularVelocity/_velocityParticle.y,maxAngularVelocity/_velocityParticle.z);
 		stepEmission = maxAngularVelocity/_emission;
 
-		// Unlike the others this is a multiplier: startSpeed reaches _starsSpeed at full angular
+		// Unlike the others this is a multiplier: startSpeed reaches _startSpeed at full angular
 		// velocity.
-		stepSpeed = _starsSpeed/maxAngularVelocity;
+		stepSpeed = _startSpeed/maxAngularVelocity;
 		isGround = true;
 
 
