@@ -81,7 +81,7 @@ public class WheelCollisionManager : MonoBehaviour {
 		listSurface.RemoveAt (0);
 	}
 
-	void SetSteps(Wheel wc, SurfaceProperties sp){
+	void SetSteps(Wheel wheel, SurfaceProperties sp){
 		Surface surface = new Surface ();
 		surface.type = sp.type;
 		// Viscosity is split per wheel, e.g. default lift 1, viscosity 0.8, 4 wheels gives 0.2 per
@@ -91,9 +91,9 @@ public class WheelCollisionManager : MonoBehaviour {
 			surface.drag *= 0.930f;
 			surface.angularDrag *= 0.930f;
 		}
-		AddListSurface (wc, surface);				
-		wc.SetDragFromSurface (sp.drag);		
-		wc.ChangePlane(sp.transform);
+		AddListSurface (wheel, surface);				
+		wheel.SetDragFromSurface (sp.drag);		
+		wheel.ChangePlane(sp.transform);
 	}
 	float GetPercentForWheelType(WheelType wt, SurfaceType st){
 		return GetComponent<PrefabManager> ().wheelFrictions [(int)st].arr[(int)wt];
