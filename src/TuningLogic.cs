@@ -45,16 +45,16 @@ public class TuningLogic : MonoBehaviour {
             i.SetActive(true);
         }
 
-        // Each HaloBack object takes the first empty slot in HaloObjsBack; done stops it filling
+        // Each HaloBack object takes the first empty slot in HaloObjsBack; clearing searching stops it filling
         // more than one slot. With no free slot it is dropped. This needs MAIN with
         // VehicleMobileInput whenever HaloBack is not empty.
         for(int i = 0; i < HaloBack.Length; ++i) {
             int leng = GameObject.Find("MAIN").GetComponent<VehicleMobileInput>().HaloObjsBack.Length;
-            bool done = true;
+            bool searching = true;
             for(int y = 0; y < leng; ++y) {
-                if (GameObject.Find("MAIN").GetComponent<VehicleMobileInput>().HaloObjsBack[y]  == null && done) {
+                if (GameObject.Find("MAIN").GetComponent<VehicleMobileInput>().HaloObjsBack[y]  == null && searching) {
                     GameObject.Find("MAIN").GetComponent<VehicleMobileInput>().HaloObjsBack[y] = HaloBack[i];
-                    done = false;
+                    searching = false;
                 }
             }
         }
