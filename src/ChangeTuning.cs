@@ -108,20 +108,20 @@ public class ChangeTuning : MonoBehaviour {
 				// The second character of the wheel name picks front or rear truck wheels; value 0
 				// on a truck uses these instead of the wheelPrefabs table.
 				if(body_wheels.GetChild(i).name.Substring(1,1) == "F"){
-					new_wheel = Instantiate(GameObject.Find("MAIN").GetComponent<MainScript>().Truck_Wh_forw) as GameObject;
+					new_wheel = Instantiate(GameObject.Find("MAIN").GetComponent<MainScript>().Truck_Wh_forw);
 					save_scale = new_wheel.transform;
 					new_wheel.transform.SetParent(wheel_tranform);
 					new_wheel.transform.localScale = GameObject.Find("MAIN").GetComponent<MainScript>().Truck_Wh_forw.transform.localScale;
 				}
 				else{
-					new_wheel = Instantiate(GameObject.Find("MAIN").GetComponent<MainScript>().Truck_Wh_rear) as GameObject;
+					new_wheel = Instantiate(GameObject.Find("MAIN").GetComponent<MainScript>().Truck_Wh_rear);
 					save_scale = new_wheel.transform;
 					new_wheel.transform.SetParent(wheel_tranform);
 					new_wheel.transform.localScale = GameObject.Find("MAIN").GetComponent<MainScript>().Truck_Wh_rear.transform.localScale;
 				}
 			}
 			else{
-				new_wheel = Instantiate(PM.wheelPrefabs[value].prefab) as GameObject;
+				new_wheel = Instantiate(PM.wheelPrefabs[value].prefab);
 				save_scale = new_wheel.transform;
 				new_wheel.transform.SetParent(wheel_tranform);
 				new_wheel.transform.localScale = PM.wheelPrefabs[value].prefab.transform.localScale;
@@ -147,7 +147,7 @@ public class ChangeTuning : MonoBehaviour {
 			}
 
 			//Компенсация подъема(подвеска по умолчанию в минусовом диапозоне или выше ее необходимо подкорректировать):
-			suspscale = ((float)ls_liftcar * 0.015f) * new_wheel.transform.localScale.y * 1.8f * new_wheel.transform.localScale.y;
+			suspscale = (ls_liftcar * 0.015f) * new_wheel.transform.localScale.y * 1.8f * new_wheel.transform.localScale.y;
 
 		}
 
