@@ -45,8 +45,8 @@ public class TuningLogic : MonoBehaviour {
             i.SetActive(true);
         }
 
-        // Each HaloBack object takes the first empty slot in HaloObjsBack; clearing searching stops it filling
-        // more than one slot. With no free slot it is dropped. This needs MAIN with
+        // Each HaloBack object takes the first empty slot in HaloObjsBack; clearing searching stops
+        // it filling more than one slot. With no free slot it is dropped. This needs MAIN with
         // VehicleMobileInput whenever HaloBack is not empty.
         for(int i = 0; i < HaloBack.Length; ++i) {
             int leng = GameObject.Find("MAIN").GetComponent<VehicleMobileInput>().HaloObjsBack.Length;
