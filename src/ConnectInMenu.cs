@@ -111,7 +111,7 @@ public class ConnectInMenu : MonoBehaviour
             // Full rooms are hidden, since joining them would fail.
             if (allRooms[i].maxPlayers - allRooms[i].playerCount != 0)
             {
-                GameObject BlockObj = Instantiate(BlockListServerPrefab) as GameObject;
+                GameObject BlockObj = Instantiate(BlockListServerPrefab);
                 BlockObj.transform.parent = ContentListServer.transform;
                 BlockObj.transform.localScale = new Vector3(1f, 1f);
                 BlockObj.transform.Find("NameServer/Text").GetComponent<Text>().text = allRooms[i].name;
