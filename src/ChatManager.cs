@@ -68,7 +68,7 @@ public class ChatManager : MonoBehaviour {
 			// "hh" is a 12-hour clock with no AM/PM marker.
 			string end_text = "["+ DateTime.Now.ToString ("hh:mm:ss") +"] "+_nick+": "+_text ;
 
-			GameObject message = (GameObject)Instantiate (prefabMessage, new Vector3 (0, 0, 0), Quaternion.identity);
+			GameObject message = Instantiate (prefabMessage, new Vector3 (0, 0, 0), Quaternion.identity);
 			message.transform.parent = contentMessage;
 			message.transform.localScale = new Vector3 (1, 1);
 			message.GetComponentInChildren<Text> (true).text = end_text;
