@@ -40,8 +40,7 @@ public class ConnectInGame : Photon.MonoBehaviour
     {
         // Spawns at StartPointCar0 in group 0; PhotonNetwork.Instantiate requires the client to be
         // in a room.
-        GameObject obj= PhotonNetwork.Instantiate(_prefab_name, GameObject.Find("StartPointCar0").transform.position, GameObject.Find("StartPointCar0").transform.rotation, 0);
-        return obj;
+        return PhotonNetwork.Instantiate(_prefab_name, GameObject.Find("StartPointCar0").transform.position, GameObject.Find("StartPointCar0").transform.rotation, 0);
     }
 
     public void TalkOn()
