@@ -238,15 +238,13 @@ public class ChatManager : MonoBehaviour {
 	}
 	//Окно информации
 	public void ShowInfoPlayer(int id,string _nick,string _level,int _carNumber,string _nomer,int _zarabotano) {
-		GameObject win_select=null;
 		if (Settings.DeveloperMode == true) {
 			ADMAction.SetActive (true);
 		} else {
 			ADMAction.SetActive (false);
 		}
 
-		win_select = PlAction;
-		CheckPlSett (win_select, id);
+		CheckPlSett (PlAction, id);
 
 		select_pl_id = id;
 		infoWin.gameObject.SetActive (true);
