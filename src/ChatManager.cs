@@ -45,14 +45,14 @@ public class ChatManager : MonoBehaviour {
 	private PhotonView photonView;
 
 	public void AddMessage(int _player_id, string _text) {
-		// "block" is true when the sender is NOT muted, meaning the message is shown.
-		bool block = true;
+		// "show" is true when the sender is NOT muted, meaning the message is shown.
+		bool show = true;
 		for (int i = 0; i < player_block.Length; i++) {
 			if (player_block [i] == _player_id) {
-				block = false;
+				show = false;
 			}
 		}
-		if (block) {
+		if (show) {
 			// The unread counter only grows while the chat window is closed; OpenWindow resets it
 			// to "0".
 			if(!is_open)
