@@ -222,7 +222,7 @@ public class ControllerMP : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps one flag per state and sends the highest still on; with states 1 and 2 on, turning 2
+    /// Keeps one flag per state and sends the lowest still on; with states 1 and 2 on, turning 2
     /// off sends 1.
     /// </summary>
     public void ChangeState(int _value, bool _action)
