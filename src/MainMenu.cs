@@ -79,8 +79,7 @@ public class MainMenu : MonoBehaviour
             data["player"]["level"] = "0";
             // The "Achievements" object must exist in the scene on first start, because its prefs
             // are read here.
-            var achiev_data = GameObject.Find("Achievements").GetComponent<Achievement>().SetPrefs();
-            data["player"]["achiev"] = "" + achiev_data;
+            data["player"]["achiev"] = GameObject.Find("Achievements").GetComponent<Achievement>().SetPrefs();
             data["player"]["per"] = "0";
             data["other"]["color_nick"] = "0";
             data["other"]["status_acc"] = "0";
