@@ -186,8 +186,7 @@ public class ProfilePage : MonoBehaviour
         }
         else
         {
-            MainMenu MainScript = GameObject.Find("MAIN").GetComponent<MainMenu>();
-            MainScript.OpenPage("none_money");
+            GameObject.Find("MAIN").GetComponent<MainMenu>().OpenPage("none_money");
         }
     }
     public void GosNomer()
@@ -312,8 +311,7 @@ public class ProfilePage : MonoBehaviour
         }
         else
         {
-            MainMenu MainScript = GameObject.Find("MAIN").GetComponent<MainMenu>();
-            MainScript.OpenPage("none_money");
+            GameObject.Find("MAIN").GetComponent<MainMenu>().OpenPage("none_money");
         }
     }
 
@@ -341,8 +339,7 @@ public class ProfilePage : MonoBehaviour
             }
             else
             {
-                MainMenu MainScript = GameObject.Find("MAIN").GetComponent<MainMenu>();
-                MainScript.OpenPage("none_money");
+                GameObject.Find("MAIN").GetComponent<MainMenu>().OpenPage("none_money");
             }
         }
         else
