@@ -238,14 +238,14 @@ public class ProfilePage : MonoBehaviour
         mass3[1] = CheckNum2(mass3[1]);
         mass3[2] = CheckNum2(mass3[2]);
 
-        string num1_1 = string.Empty;
-        string num1_2 = string.Empty;
-        string num1_3 = string.Empty;
+        string num2_1 = string.Empty;
+        string num2_2 = string.Empty;
+        string num2_3 = string.Empty;
         // For the number check, any field that is not exactly one character counts as empty.
-        if (mass3[0].Length != 1){num1_1 = "";}else{num1_1 = mass3[0];}
-        if (mass3[1].Length != 1){num1_2 = "";}else{num1_2 = mass3[1];}
-        if (mass3[2].Length != 1){num1_3 = "";}else{num1_3 = mass3[2];}
-        int num_all = int.Parse("0" + num1_1 + num1_2 + num1_3);
+        if (mass3[0].Length != 1){num2_1 = "";}else{num2_1 = mass3[0];}
+        if (mass3[1].Length != 1){num2_2 = "";}else{num2_2 = mass3[1];}
+        if (mass3[2].Length != 1){num2_3 = "";}else{num2_3 = mass3[2];}
+        int num_all = int.Parse("0" + num2_1 + num2_2 + num2_3);
         // A region whose number is 0 or 1, or an empty one, becomes "01". So "0","0","" and
         // "0","1","" give "01", while "1","0","" stays "10".
         if (num_all <= 1)
