@@ -566,7 +566,7 @@ public class MainMenu : MonoBehaviour
         // must hold a "car_i" key for each index.
         for (int i = 1; i < CarsImages.Length; i++)
         {
-            GameObject GO = Instantiate(CanvasObjSelectCar.transform.GetChild(0).gameObject) as GameObject;
+            GameObject GO = Instantiate(CanvasObjSelectCar.transform.GetChild(0).gameObject);
           
             GO.transform.SetParent(CanvasObjSelectCar.transform);
             GO.transform.localScale = new Vector3(1f, 1f, 1f);
