@@ -88,7 +88,7 @@ public class Achievement : MonoBehaviour {
 		// Starts at 1 so the level-up entry at index 0 never appears in the list or in the totals.
 		for (int i = 1; i < achievements.Count; i++) {
 			if (achievements [i].isEnable == true) {
-				GameObject achiv_block = Instantiate (block_prefab) as GameObject;
+				GameObject achiv_block = Instantiate (block_prefab);
 				achiv_block.GetComponent<RectTransform> ().SetParent (content);
 				achiv_block.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 				int val = json.Get (i);  
@@ -133,7 +133,7 @@ public class Achievement : MonoBehaviour {
 						// Share of the current step's target already reached; a progress of 3
 						// toward a sum of 12 shows 25% and fills a quarter of the ring. A sum of 0
 						// divides by zero.
-						float val_2 = (float)json.GetProgress(i)/ achievements [i].data [val].sum;
+						float val_2 = json.GetProgress(i)/ achievements [i].data [val].sum;
 						achiv_block.transform.FindChild ("Ico(progress)/Icon/Text").GetComponent<Text> ().text = "" + Mathf.FloorToInt (val_2 * 100) + "%";
 						achiv_block.transform.FindChild ("Ico(progress)/Icon/Image (1)").GetComponent<Image> ().fillAmount = val_2;
 					} else {
