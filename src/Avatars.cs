@@ -20,7 +20,7 @@ public class Avatars : MonoBehaviour {
 			_isInit = true;
 			// avatars
 			for(int i=1; i<AvatarsIcon.Length; i++){
-				GameObject GO = (GameObject)Instantiate(PrefabBlockAvatar);
+				GameObject GO = Instantiate(PrefabBlockAvatar);
 				GO.transform.parent = ContentAvatars.transform;
 				GO.transform.localScale = new Vector3(1,1);
 				GO.transform.Find("Icon").GetComponent<UnityEngine.UI.Image>().sprite = AvatarsIcon[i];
@@ -35,7 +35,7 @@ public class Avatars : MonoBehaviour {
 			}
 			// donate avatars
 			for(int i=0; i<RealMoneyAvatarsIcon.Length; i++){
-				GameObject GO = (GameObject)Instantiate(PrefabBlockAvatar);
+				GameObject GO = Instantiate(PrefabBlockAvatar);
 				GO.transform.parent = ContentRealMoney.transform;
 				GO.transform.localScale = new Vector3(1,1);
 				GO.transform.Find("Icon").GetComponent<UnityEngine.UI.Image>().sprite = RealMoneyAvatarsIcon[i];
