@@ -139,7 +139,7 @@ public class MoneyTransaction {
    {
      
         string main_text = string.Format(""+ int.Parse(val.ToString()));
-       main_text = main_text.ToString().Replace(',','.');
+       main_text = main_text.Replace(',','.');
 
        return "" + main_text;
    }
