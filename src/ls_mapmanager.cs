@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using RadioSpace;
 
 /// <summary>
 /// Singleton that places UI markers on the minimap for players, fuel stations, cargo and mission
