@@ -9,7 +9,7 @@ public class ls_shlagbaum : MonoBehaviour {
 	float angle ;
 
 	 
-	bool bwoork;
+	bool isOpen;
 	void Start () {
 		gate = gameObject.transform.FindChild("gate").gameObject;
 	}
@@ -21,11 +21,11 @@ public class ls_shlagbaum : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		timer  +=  Time.deltaTime;
-		if(timer> 12f) {bwoork = false;
+		if(timer> 12f) {isOpen = false;
 			timer = 0f;
 		}
 
-		if(bwoork){
+		if(isOpen){
 			angle = 95f;
 		}else {
 			angle = 0f;
@@ -35,7 +35,7 @@ public class ls_shlagbaum : MonoBehaviour {
 	}    
 	void OnTriggerStay(Collider other) {
 		if(other.name == "Collider") { 
-			bwoork = true;
+			isOpen = true;
 		} 
 	}  
 }
