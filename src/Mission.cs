@@ -92,11 +92,11 @@ public class Mission : MonoBehaviour
 
                     GameObject.Find("MissionWindow").transform.Find("Image/ButtonDisable").gameObject.SetActive(!allow_gryz);
 
-                    string tmp_timer = "";
+                    string timer_text = "";
                     // timer is in seconds; under 60 the integer division gives 0 and the
                     // "none_timer" text is shown.
-                    if (p_miss.timer / 60 > 0) { tmp_timer = "" + Lang.mess["time_gryz"] + ": " + p_miss.timer / 60 + " " + Lang.mess["min."].ToString().ToLower(); } 
-                    else { tmp_timer = "" + Lang.mess["time_gryz"] + ": " + Lang.mess["none_timer"]; }
+                    if (p_miss.timer / 60 > 0) { timer_text = "" + Lang.mess["time_gryz"] + ": " + p_miss.timer / 60 + " " + Lang.mess["min."].ToString().ToLower(); } 
+                    else { timer_text = "" + Lang.mess["time_gryz"] + ": " + Lang.mess["none_timer"]; }
 
                     int teka_award = p_miss.award;
                     // Base award scaled by the car and tuning multipliers and rounded, e.g. 1000 ×
@@ -116,7 +116,7 @@ public class Mission : MonoBehaviour
                     // This total is what a completed mission pays; the trailer option later
                     // multiplies it by 1.5.
                     MissionCompleteMoney = teka_award + bonus_award + clan_skil;
-                    string callout_text = "" + Lang.mess["type_gryz"] + ": " + Lang.mess["gryz_" + (int)p_miss._TypeeGryz] + "\n" + Lang.mess["award_gryz"] + ":\n" + teka_award + " " + Lang.mess["coin"] + "" + bonus_award_text + "" + clan_skil_text + "\n" + tmp_timer + "\n" + Lang.mess["mass_gryz"] + ": " + p_miss.mass + " " + Lang.mess["kg"].ToString().ToLower();
+                    string callout_text = "" + Lang.mess["type_gryz"] + ": " + Lang.mess["gryz_" + (int)p_miss._TypeeGryz] + "\n" + Lang.mess["award_gryz"] + ":\n" + teka_award + " " + Lang.mess["coin"] + "" + bonus_award_text + "" + clan_skil_text + "\n" + timer_text + "\n" + Lang.mess["mass_gryz"] + ": " + p_miss.mass + " " + Lang.mess["kg"].ToString().ToLower();
 
                     GameObject.Find("MissionWindow/Image/InfoText/TextType").GetComponent<UnityEngine.UI.Text>().text = callout_text;
                     GameObject.Find("MissionWindow/Image/ButtonEnable/ButtonNonePricep/price").GetComponent<UnityEngine.UI.Text>().text = "[" + MissionCompleteMoney + " " + Lang.mess["coin"] + "]";
