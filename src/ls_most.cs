@@ -80,7 +80,7 @@ public class ls_most : MonoBehaviour {
 
 	public void CreateMostHigh(){
 		for (int i = 0 ; i < MostCount ; i++){
-			GameObject clone = Instantiate(MostPrefab, transform) as GameObject ;
+			GameObject clone = Instantiate(MostPrefab, transform) ;
 			clone.transform.localScale = Vector3.one; 
 			clone.transform.localPosition = new Vector3(0f,1.6f,0f);
 			clone.transform.localRotation = Quaternion.Euler(Vector3.zero);
@@ -96,7 +96,7 @@ public class ls_most : MonoBehaviour {
 		}
 		
 		// High quality also draws one line through every axle midpoint, with one vertex per axle.
-		GameObject clone1 = Instantiate(MostPrefabLow, transform) as GameObject ;
+		GameObject clone1 = Instantiate(MostPrefabLow, transform) ;
 		LineRen[0] = clone1.GetComponent<LineRenderer>();
 
 		LineRen[0].numPositions = MostCount ;
@@ -110,7 +110,7 @@ public class ls_most : MonoBehaviour {
 
 	public void CreateMostLow(){
 		for (int i = 0 ; i < MostCount ; i++){
-			GameObject clone = Instantiate(MostPrefabLow, transform) as GameObject ;
+			GameObject clone = Instantiate(MostPrefabLow, transform) ;
 			LineRen[i] = clone.GetComponent<LineRenderer>();
 			Most[i].WhLeft = car.FindChild("WheelVisuals").GetChild(i * 2).gameObject ;
 			Most[i].WhRight = car.FindChild("WheelVisuals").GetChild(i * 2 + 1).gameObject; 
