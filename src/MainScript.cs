@@ -66,7 +66,7 @@ public class MainScript : MonoBehaviour
         else // ссинглплеер
         {
             // Создаем игрока
-            car = Instantiate(CarsPrefabs[PlayerPrefs.GetInt("CarID")]) as GameObject;
+            car = Instantiate(CarsPrefabs[PlayerPrefs.GetInt("CarID")]);
         }
 
         Mission.mission_enable = is_pricep_curr = false;
