@@ -229,8 +229,7 @@ public class PrefsJSON {
 
     private static string GetData()
     {
-        string data_md5_src = PlayerPrefs.GetString("data");
-        return data_md5_src;
+        return PlayerPrefs.GetString("data");
     }
 
     //1-я проверка на взлом плеера
