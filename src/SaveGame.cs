@@ -41,14 +41,14 @@ public class SaveGame : MonoBehaviour
         GP_Snapshot conflictSnapshot = result.ConflictingSnapshot;
 
         //resolving conflict by choosing the save which was modified last
-        GP_Snapshot resoledSnapshot = baseSnapshot;
+        GP_Snapshot resolvedSnapshot = baseSnapshot;
         // Keeps the later LastModifiedTimestamp; on a tie the base snapshot wins.
         if (baseSnapshot.meta.LastModifiedTimestamp < conflictSnapshot.meta.LastModifiedTimestamp)
         {
-            resoledSnapshot = conflictSnapshot;
+            resolvedSnapshot = conflictSnapshot;
         }
 
-        result.Resolve(resoledSnapshot);
+        result.Resolve(resolvedSnapshot);
     }
 
     private void ActionGameSaveLoaded(GP_SpanshotLoadResult result)
