@@ -57,9 +57,9 @@ public class AP1 : MonoBehaviour {
 	
 	public void LoadLevelID(){
 		if(GameObject.Find("InputFieldCountAP1/Text").GetComponent<UnityEngine.UI.Text>().text.Length > 0){
-			int level_country = int.Parse(GameObject.Find("InputFieldCountAP1/Text").GetComponent<UnityEngine.UI.Text>().text);
+			int level_id = int.Parse(GameObject.Find("InputFieldCountAP1/Text").GetComponent<UnityEngine.UI.Text>().text);
 			CloseWindow();
-			Application.LoadLevel(level_country);
+			Application.LoadLevel(level_id);
 		}else{
 			OpenMessage(1);
 		}
