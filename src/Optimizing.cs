@@ -34,8 +34,7 @@ public class Optimizing : MonoBehaviour {
 		if( timeleft <= 0.0f )
 		{
 			float fps = accum/frames;
-			string format = System.String.Format("{0:F2} FPS",fps);
-			FPS_text.text = format;
+			FPS_text.text = System.String.Format("{0:F2} FPS",fps);
 
 
 			timeleft = updateInterval;
