@@ -75,9 +75,8 @@ public class Reporter : MonoBehaviour {
 				DescriptionDebug = "\n<b>Описание:</b>" + stackTrace;
 			}
 
-			Reporter ff = this;
 			// logEnd grows with each message until CleanText empties it with the visible text.
-			ff.logEnd += "\n<b>Тип:</b> " + ColorTogleBtn + "\n<color=#" + colorEnd + "><b>Заголовок: " + logString + "</b></color>" + DescriptionDebug;
+			logEnd += "\n<b>Тип:</b> " + ColorTogleBtn + "\n<color=#" + colorEnd + "><b>Заголовок: " + logString + "</b></color>" + DescriptionDebug;
 
 			// one_send is never reset, so only the first Error or Exception per instance reaches
 			// SendError.
