@@ -35,35 +35,35 @@ public class Reporter : MonoBehaviour {
 	{
 		// Warnings are skipped here, so the Warning case below never runs.
 		if (type != LogType.Warning) {
-			string ColorTogleBtn;
+			string typeName;
 			switch (type) {
 			case LogType.Log:
-				ColorTogleBtn = "Log";
+				typeName = "Log";
 				colorEnd = "ffffffff";
 				break;
 				
 			case LogType.Assert:
-				ColorTogleBtn = "Assert";
+				typeName = "Assert";
 				colorEnd = "ffa500ff";
 				break;
 				
 			case LogType.Error:
-				ColorTogleBtn = "Error";
+				typeName = "Error";
 				colorEnd = "ffa500ff";
 				break;
 				
 			case LogType.Exception:
-				ColorTogleBtn = "Exception";
+				typeName = "Exception";
 				colorEnd = "ffa500ff";
 				break;
 				
 			case LogType.Warning:
-				ColorTogleBtn = "Warning";
+				typeName = "Warning";
 				colorEnd = "ffff00ff";
 				break;
 				
 			default:
-				ColorTogleBtn = "NULL";
+				typeName = "NULL";
 				colorEnd = "ffffffff";
 				break;				
 			}
@@ -76,7 +76,7 @@ public class Reporter : MonoBehaviour {
 			}
 
 			// logEnd grows with each message until CleanText empties it with the visible text.
-			logEnd += "\n<b>Тип:</b> " + ColorTogleBtn + "\n<color=#" + colorEnd + "><b>Заголовок: " + logString + "</b></color>" + DescriptionDebug;
+			logEnd += "\n<b>Тип:</b> " + typeName + "\n<color=#" + colorEnd + "><b>Заголовок: " + logString + "</b></color>" + DescriptionDebug;
 
 			// one_send is never reset, so only the first Error or Exception per instance reaches
 			// SendError.
