@@ -173,7 +173,7 @@ public class Mission : MonoBehaviour
                 save_dop_mass = Missions[save_mission_id].StartMission.GetComponent<StartMissionObj>().mass;
 
                 // Cargo mass is added to the car body; FinishMission subtracts the same
-                // saved_dop_mass.
+                // save_dop_mass.
                 MainScript.car.GetComponent<Rigidbody>().mass += save_dop_mass;
 
                 GameObject.Find("MAIN").GetComponent<MainScript>().OpenPage("enter_mission");
