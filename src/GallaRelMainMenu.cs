@@ -111,11 +111,11 @@ public class GallaRelMainMenu : MonoBehaviour
 	public void OnError_Stats(int statusCode, int reasonCode, string statusMessage, object cbObject){
 	}
 
-	public void qwe(int statusCode, int reasonCode, string statusMessage, object cbObject){
+	public void PrintError(int statusCode, int reasonCode, string statusMessage, object cbObject){
 		MonoBehaviour.print (statusMessage);
 	}
 
-	public void ewq (string responseData, object cbObject){
+	public void PrintResponse (string responseData, object cbObject){
 		MonoBehaviour.print (responseData);
 	}
 

@@ -155,11 +155,11 @@ namespace BrainCloudUnity
         {
         }
 
-        public void qwe(int statusCode, int reasonCode, string statusMessage, object cbObject)
+        public void PrintError(int statusCode, int reasonCode, string statusMessage, object cbObject)
         {
             print(statusMessage);
         }
-        public void ewq(string responseData, object cbObject)
+        public void PrintResponse(string responseData, object cbObject)
         {
             print(responseData);
         }
