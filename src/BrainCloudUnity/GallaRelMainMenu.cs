@@ -59,9 +59,9 @@ namespace BrainCloudUnity
                     _username = PrefsJSON.GetString("player","username");
                     _password = PrefsJSON.GetString("player","password");
                     _pictureUrl = PrefsJSON.GetString("player","pictureUrl");
-                    string tmp_data = "{ \"room_name\" : \"\", \"avatar\" : \""+PrefsJSON.GetInt("player","avatar")+"\" }";
+                    string summary_data = "{ \"room_name\" : \"\", \"avatar\" : \""+PrefsJSON.GetInt("player","avatar")+"\" }";
                     BrainCloudClient.Instance.GetGlobalStatisticsService().ReadAllGlobalStats(OnSuccess_Stats, OnError_Stats);
-                    BrainCloudClient.Instance.PlayerStateService.UpdateSummaryFriendData(tmp_data,null,null,null);
+                    BrainCloudClient.Instance.PlayerStateService.UpdateSummaryFriendData(summary_data,null,null,null);
                     BrainCloudWrapper.GetInstance().AuthenticateUniversal(_username, _password, true, OnSuccess_Authenticate, OnError_Authenticate);
                 }
                 NickShow.text = PrefsJSON.GetString("player","local_name");
