@@ -222,7 +222,7 @@ namespace BrainCloudUnity
                 }
 
 
-                Dictionary<string,object> data2 = new Dictionary<string,object>();
+                Dictionary<string,object> statistics = new Dictionary<string,object>();
 
                 int count_cars = 0;
                 for(int i = 0; i < 20; i++)
@@ -232,11 +232,11 @@ namespace BrainCloudUnity
                         count_cars++;
                     }
                 }
-                data2.Add("license", "SET#" + _license + "");
-                data2.Add("count_cars", "SET#" + count_cars + "");
-                data2.Add("curr_money", "SET#" + PrefsJSON.GetString("player","money") + "");
-                data2.Add("complete_missions", "SET#" + PrefsJSON.GetInt("other","complete_missions") + "");
-                BrainCloudClient.Instance.PlayerStatisticsService.ProcessStatistics(data2);
+                statistics.Add("license", "SET#" + _license + "");
+                statistics.Add("count_cars", "SET#" + count_cars + "");
+                statistics.Add("curr_money", "SET#" + PrefsJSON.GetString("player","money") + "");
+                statistics.Add("complete_missions", "SET#" + PrefsJSON.GetInt("other","complete_missions") + "");
+                BrainCloudClient.Instance.PlayerStatisticsService.ProcessStatistics(statistics);
 
                 BrainCloudClient.Instance.GroupService.GetMyGroups(SuccessMyGroupsInfo);
 
