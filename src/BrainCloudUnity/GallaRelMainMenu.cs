@@ -457,11 +457,11 @@ namespace BrainCloudUnity
                         }
                         else
                         {
-                            int tmp_id = data["data"]["response"]["data"]["friends"][i]["summaryFriendData"]["avatar"].AsInt;
-                            tmp_id -= 200;
-                            if (IsIconIndex(GameObject.Find("Avatars").GetComponent<Avatars>().RealMoneyAvatarsIcon, tmp_id))
+                            int avatar_id = data["data"]["response"]["data"]["friends"][i]["summaryFriendData"]["avatar"].AsInt;
+                            avatar_id -= 200;
+                            if (IsIconIndex(GameObject.Find("Avatars").GetComponent<Avatars>().RealMoneyAvatarsIcon, avatar_id))
                             {
-                                GO.transform.Find("Avatar").GetComponent<Image>().sprite = GameObject.Find("Avatars").GetComponent<Avatars>().RealMoneyAvatarsIcon[tmp_id];
+                                GO.transform.Find("Avatar").GetComponent<Image>().sprite = GameObject.Find("Avatars").GetComponent<Avatars>().RealMoneyAvatarsIcon[avatar_id];
                             }
                         }
                     }
