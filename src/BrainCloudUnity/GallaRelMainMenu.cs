@@ -483,9 +483,9 @@ namespace BrainCloudUnity
                     }
                 }
 
-                    Text newText = GameObject.Find("Canvas").transform.Find("SocialPage").Find("RightBlock").Find("FriendsListBlock").Find("InfoText").GetComponent<Text>();
-                    string curr_text =  newText.text.Split(new string[] { " || " }, System.StringSplitOptions.None)[0];
-                    newText.text = ""+curr_text+" || "+Lang.mess["in_online"]+": "+count;
+                    Text infoText = GameObject.Find("Canvas").transform.Find("SocialPage").Find("RightBlock").Find("FriendsListBlock").Find("InfoText").GetComponent<Text>();
+                    string curr_text =  infoText.text.Split(new string[] { " || " }, System.StringSplitOptions.None)[0];
+                    infoText.text = ""+curr_text+" || "+Lang.mess["in_online"]+": "+count;
             }
             else
             {
