@@ -622,10 +622,10 @@ namespace BrainCloudUnity
             SearchNull.SetActive(false);
 
 
-            Transform ContentFriendList = GameObject.Find("FriendSearchPage").transform.Find("Background").Find("ScrollViewFriendSearch").Find("Viewport").Find("Content");
-            for (int i=0; i < ContentFriendList.childCount; i++)
+            Transform ContentFriendSearchList = GameObject.Find("FriendSearchPage").transform.Find("Background").Find("ScrollViewFriendSearch").Find("Viewport").Find("Content");
+            for (int i=0; i < ContentFriendSearchList.childCount; i++)
             {
-                Destroy(ContentFriendList.GetChild(i).gameObject);
+                Destroy(ContentFriendSearchList.GetChild(i).gameObject);
             }
             BrainCloudClient.Instance.FriendService.FindUsersBySubstrName(_nickFriend, 5, SuccessSearchFriend, ErrorSearchFriend);
         }
