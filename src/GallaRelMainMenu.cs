@@ -526,7 +526,7 @@ public class GallaRelMainMenu : MonoBehaviour
 
 	private void SuccessReadGroup(string responseData, object cbObject){
 		SimpleJSON.JSONNode json = SimpleJSON.JSONNode.Parse (responseData);
-		Transform GetTransform = GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("ClansBlock").Find ("MyClansBlock").Find ("InfoClan");
+		Transform InfoClan = GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("ClansBlock").Find ("MyClansBlock").Find ("InfoClan");
 		GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("ClansBlock").Find ("MyClansBlock").Find ("Prealoder").gameObject.SetActive (false);
 		GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("ClansBlock").Find ("MyClansBlock").Find ("InfoClan").Find ("ListMembers").Find ("Prealoder").gameObject.SetActive (false);
 		GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("ClansBlock").Find ("SkillsBtn").gameObject.SetActive (true);
@@ -535,21 +535,21 @@ public class GallaRelMainMenu : MonoBehaviour
 			GameObject.Find ("MAIN").GetComponent<MainMenu> ().OpenPage ("info_clan");
 		}
 
-		GetTransform.Find ("Name").GetComponent<Text> ().text = ""+json ["data"] ["name"].AsString+" ["+json ["data"] ["data"] ["tag"].AsString+"]";
+		InfoClan.Find ("Name").GetComponent<Text> ().text = ""+json ["data"] ["name"].AsString+" ["+json ["data"] ["data"] ["tag"].AsString+"]";
 		// The logo value is the index stored at creation from logo_int. It must stay within
 		// AvatarsClan.
-		GetTransform.Find ("ImageLogo").GetComponent<Image> ().sprite = GameObject.Find ("Avatars").GetComponent<Avatars> ().AvatarsClan [json ["data"] ["data"] ["logo"].AsInt] ;
-		GetTransform.Find ("Slogan").GetComponent<Text> ().text = json ["data"] ["data"] ["slogan"].AsString;
-		GetTransform.Find ("Desc").GetComponent<Text> ().text = ""+
+		InfoClan.Find ("ImageLogo").GetComponent<Image> ().sprite = GameObject.Find ("Avatars").GetComponent<Avatars> ().AvatarsClan [json ["data"] ["data"] ["logo"].AsInt] ;
+		InfoClan.Find ("Slogan").GetComponent<Text> ().text = json ["data"] ["data"] ["slogan"].AsString;
+		InfoClan.Find ("Desc").GetComponent<Text> ().text = ""+
 			json ["data"] ["data"] ["desc"].AsString;
-		GetTransform.Find ("Score").GetComponent<Text> ().text = json ["data"] ["data"] ["clan_score"].AsString;
+		InfoClan.Find ("Score").GetComponent<Text> ().text = json ["data"] ["data"] ["clan_score"].AsString;
 
 		if (PrefsJSON.GetInt ("clan", "owner") == 1) { // владелец
-			GetTransform.Find ("DeleteClanBtn").gameObject.SetActive (true);
-			GetTransform.Find ("RemoveMeBtn").gameObject.SetActive (false);
+			InfoClan.Find ("DeleteClanBtn").gameObject.SetActive (true);
+			InfoClan.Find ("RemoveMeBtn").gameObject.SetActive (false);
 		} else {
-			GetTransform.Find ("DeleteClanBtn").gameObject.SetActive (false);
-			GetTransform.Find ("RemoveMeBtn").gameObject.SetActive (true);
+			InfoClan.Find ("DeleteClanBtn").gameObject.SetActive (false);
+			InfoClan.Find ("RemoveMeBtn").gameObject.SetActive (true);
 		}
 
 		// BuySkills checks prices against this cached value, so it reflects the last clan read,
@@ -592,7 +592,7 @@ public class GallaRelMainMenu : MonoBehaviour
 		GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("ClansBlock").Find ("MyClansBlock").Find ("Prealoder").gameObject.SetActive (false);
 		SimpleJSON.JSONNode json = SimpleJSON.JSONNode.Parse (responseData);
 
-		Transform GetTransform = GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("ClansBlock").Find ("MyClansBlock").Find ("InfoClan");
+		Transform InfoClan = GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("ClansBlock").Find ("MyClansBlock").Find ("InfoClan");
 		GameObject.Find ("Canvas").transform.Find ("SocialPage").Find ("RightBlock").Find ("ClansBlock").Find ("MyClansBlock").Find ("InfoClan").Find("ListMembers").Find("Prealoder").gameObject.SetActive(false);
 		for(int i=0;i<ContentMembersClan.childCount;i++){
 			Destroy(ContentMembersClan.GetChild(i).gameObject);
