@@ -367,13 +367,13 @@ public class GallaRelMainMenu : MonoBehaviour
 		}
 
 		GameObject.Find ("Canvas").transform.Find ("FriendInfoPage").Find ("Background/Status").GetComponent<Text>().text = "";
-		Transform GetPage = GameObject.Find ("Canvas").transform.Find ("FriendInfoPage").Find ("Background").Find ("Fields");
+		Transform Fields = GameObject.Find ("Canvas").transform.Find ("FriendInfoPage").Find ("Background").Find ("Fields");
 		if(ContentFriendList.Find(_playerId+"").Find("Status").Find("On").GetComponent<Image>().enabled == true){
-			GetPage.Find ("Connect").gameObject.SetActive (true);
+			Fields.Find ("Connect").gameObject.SetActive (true);
 			GameObject.Find ("Canvas").transform.Find ("FriendInfoPage").Find ("Background/Status").GetComponent<Text> ().text = Lang.mess ["on_online"].ToString().ToUpper();
 			GameObject.Find ("Canvas").transform.Find ("FriendInfoPage").Find ("Background/Status").GetComponent<Text>().color = new Color(0f,255,0f);
 		}else{
-			GetPage.Find ("Connect").gameObject.SetActive (false);
+			Fields.Find ("Connect").gameObject.SetActive (false);
 			GameObject.Find ("Canvas").transform.Find ("FriendInfoPage").Find ("Background/Status").GetComponent<Text> ().text = Lang.mess ["off_online"].ToString().ToUpper();
 			GameObject.Find ("Canvas").transform.Find ("FriendInfoPage").Find ("Background/Status").GetComponent<Text>().color = new Color32(198,198,198,255);
 		}
@@ -406,25 +406,25 @@ public class GallaRelMainMenu : MonoBehaviour
 			GameObject.Find ("FriendInfoPage").transform.Find ("Background").Find ("Loader").gameObject.SetActive (false);
 			SimpleJSON.JSONNode parseData = SimpleJSON.JSONNode.Parse (responseData);
 
-			Transform GetPage = GameObject.Find ("FriendInfoPage").transform.Find ("Background").Find ("Fields");
+			Transform Fields = GameObject.Find ("FriendInfoPage").transform.Find ("Background").Find ("Fields");
 
-			GetPage.Find ("InfoFriend").GetComponent<UnityEngine.UI.Text> ().text =
+			Fields.Find ("InfoFriend").GetComponent<UnityEngine.UI.Text> ().text =
 				parseData ["data"] ["playerName"]+"\n" +
 				Lang.mess ["level"] + ": " + parseData["data"]["statistics"]["level"]+"\n"+
 				Lang.mess ["automobil"] + ": " + parseData["data"]["statistics"]["count_car"]
 				;
 			// Old listeners are removed first so reopening the page does not stack several delete
 			// handlers on the button.
-			GetPage.Find ("Delete").GetComponent<UnityEngine.UI.Button> ().onClick.RemoveAllListeners ();
-			GetPage.Find ("Delete").GetComponent<UnityEngine.UI.Button> ().onClick.AddListener (() => RemoveFriend (parseData ["data"] ["id"]));
+			Fields.Find ("Delete").GetComponent<UnityEngine.UI.Button> ().onClick.RemoveAllListeners ();
+			Fields.Find ("Delete").GetComponent<UnityEngine.UI.Button> ().onClick.AddListener (() => RemoveFriend (parseData ["data"] ["id"]));
 			// Connect2 is shown only when room_name reads as a positive integer. Non-numeric names
 			// read as 0 and hide it.
 			if (parseData ["data"] ["statistics"] ["room_name"].AsInt > 0) {				
-				GetPage.Find ("Connect").Find ("Connect2").gameObject.SetActive (true);
-				GetPage.Find ("Connect").Find ("Connect2").GetComponent<UnityEngine.UI.Button> ().onClick.RemoveAllListeners ();
-				GetPage.Find ("Connect").Find ("Connect2").GetComponent<UnityEngine.UI.Button> ().onClick.AddListener (() => ConnectRoomFriend (parseData ["data"] ["statistics"] ["room_name"]));
+				Fields.Find ("Connect").Find ("Connect2").gameObject.SetActive (true);
+				Fields.Find ("Connect").Find ("Connect2").GetComponent<UnityEngine.UI.Button> ().onClick.RemoveAllListeners ();
+				Fields.Find ("Connect").Find ("Connect2").GetComponent<UnityEngine.UI.Button> ().onClick.AddListener (() => ConnectRoomFriend (parseData ["data"] ["statistics"] ["room_name"]));
 			} else {
-				GetPage.Find ("Connect").Find ("Connect2").gameObject.SetActive (false);
+				Fields.Find ("Connect").Find ("Connect2").gameObject.SetActive (false);
 			}
 		}
 	}
